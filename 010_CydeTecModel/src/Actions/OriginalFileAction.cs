@@ -1,0 +1,13 @@
+namespace CydeTec.Model.Actions
+{
+    /// <summary>
+    /// What happens to the source file after migration; NotInitialized is zero, the default.
+    /// </summary>
+    public enum OriginalFileAction
+    {
+        NotInitialized,
+        Keep,
+        Shortcut,
+        Remove
+    }
+}

@@ -1,0 +1,11 @@
+namespace CydeTec.Model.Analysis
+{
+    /// <summary>
+    /// Created only through AnalysisTermBuilder.BuildThemeTerm.
+    /// </summary>
+    public class ThemeAnalysisTerm : AnalysisTerm
+    {
+        internal ThemeAnalysisTerm()
+        { }
+    }
+}

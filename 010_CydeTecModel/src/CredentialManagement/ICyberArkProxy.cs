@@ -1,0 +1,23 @@
+using System.Security;
+
+namespace CydeTec.Model.CredentialManagement
+{
+    /// <summary>
+    /// Identifies the vault item to request.
+    /// </summary>
+    public interface ICyberArkRequestProxy
+    {
+        string Safe { get; }
+        string Folder { get; }
+        string Object { get; }
+    }
+
+    /// <summary>
+    /// The returned account name and secret, held in a SecureString.
+    /// </summary>
+    public interface ICyberArkResponseProxy
+    {
+        string UserName { get; }
+        SecureString SecureContent { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CydeTec.Model.Dashboard.ChartData
+{
+    public class DashboardChartTooltip
+    {
+        public string ValueSuffix { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace CydeTec.Model.Licensing
+{
+    /// <summary>
+    /// 0 means not set.
+    /// </summary>
+    public enum LicensedUsageType
+    {
+        NotInitialized=0,
+        Volume,
+        Unlimited
+    }
+}

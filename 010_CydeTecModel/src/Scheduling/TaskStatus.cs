@@ -1,0 +1,56 @@
+namespace CydeTec.Model.Scheduling
+{
+    /// <summary>
+    /// Identifies the status of a task in the system.
+    /// </summary>
+    public enum TaskStatus: byte
+    {
+        /// <summary>
+        /// Task has been requested to start running instantly.
+        /// </summary>
+        Run = 9,
+        /// <summary>
+        /// Task is running now.
+        /// </summary>
+        Running = 10,
+
+        /// <summary>
+        /// Task has been requested to pause immediately.
+        /// </summary>
+        Pause = 19,
+        /// <summary>
+        /// Task has been paused.
+        /// </summary>
+        Paused = 20,
+
+        /// <summary>
+        /// Task has been requested to stop after the current items are complete.
+        /// </summary>
+        Stop = 29,
+
+        /// <summary>
+        /// Task is waiting for agent resources to become available.
+        /// </summary>
+        Queued = 30,
+        /// <summary>
+        /// Task is scheduled for a set time.
+        /// </summary>
+        Scheduled = 40,
+        /// <summary>
+        /// Task is not scheduled to be run.
+        /// </summary>
+        Unscheduled = 50,
+        /// <summary>
+        /// Task was terminated by user after it was running.
+        /// </summary>
+        UserTerminated = 128,
+        /// <summary>
+        /// Task was terminated because too many references are being processed part way through.
+        /// </summary>
+        LicenseError = 192,
+        /// <summary>
+        /// Task encountered an error during processing.
+        /// </summary>
+        Error = 255
+    }
+}
