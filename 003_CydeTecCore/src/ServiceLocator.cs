@@ -1,6 +1,6 @@
 using System;
 using CydeTec.Core.IoC;
-using Microsoft.Practices.Unity;
+using Unity;
 using NLog;
 
 namespace CydeTec.Core

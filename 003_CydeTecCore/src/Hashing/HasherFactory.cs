@@ -15,6 +15,8 @@ namespace CydeTec.Core.Hashing
                     return new Md5Hasher();
                 case HashAlgorithms.SHA256:
                     return new Sha256Hasher();
+                case HashAlgorithms.CRC32:
+                    return new Crc32Hasher();
                 default:
                     throw new ArgumentException("Unsupported hasher type supplied.", "algorithm");
             }
