@@ -16,17 +16,17 @@ namespace CydeTec.IO.FileFormat
         /// Caps storage nesting depth so that corrupt cyclic storage trees end with an exception.
         /// </summary>
         private const int RecursiveLimit = 100;
-        private readonly CompoundFile _cfsRoot;
+        private readonly RootStorage _cfsRoot;
 
 		public CompoundFileWrapper(string filePath)
         {            
-            _cfsRoot = new CompoundFile(filePath);
+            _cfsRoot = RootStorage.OpenRead(filePath);
         }
 
         public CompoundFileWrapper(Stream fileStream)
         {
-            // The false argument leaves the passed stream open after this wrapper closes.
-            _cfsRoot = new CompoundFile(fileStream, false);
+            // LeaveOpen leaves the passed stream open after this wrapper closes.
+            _cfsRoot = RootStorage.Open(fileStream, StorageModeFlags.LeaveOpen);
         }
 
         /// <summary>
@@ -35,35 +35,33 @@ namespace CydeTec.IO.FileFormat
         /// </summary>
         public List<string> RetrieveToc()
         {
-            return RetrieveFileList(new List<string>(), _cfsRoot.RootStorage, 0);
+            return RetrieveFileList(new List<string>(), _cfsRoot, 0);
         }
 
-        private List<string> RetrieveFileList(List<string> currentPath, CFStorage cfs, int recursionCount)
+        private List<string> RetrieveFileList(List<string> currentPath, Storage cfs, int recursionCount)
         {
             var newEntries = new List<string>();
 
-            var action = new VisitedEntryAction(target => {
-                if (target.IsStream)
+            foreach (var target in cfs.EnumerateEntries()) {
+                if (target.Type == EntryType.Stream)
                 {
                     string newEntry = string.Format("{0}/{1}", string.Join("/", currentPath), target.Name);
                     newEntries.Add(newEntry);
-                    return;
+                    continue;
                 }
 
                 if (recursionCount >= RecursiveLimit)
                 {
-                    throw new CFCorruptedFileException("Recursion limit reached for RetrieveFileList() call, file may be corrupt");
+                    throw new OpenMcdf.FileFormatException("Recursion limit reached for RetrieveFileList() call, file may be corrupt");
                 }
                 // currentPath is shared across recursion, so each Add must be matched by the
                 // RemoveAt after the child call.
                 currentPath.Add(target.Name);
                 // The pre-increment also raises the count for later sibling storages in this
                 // closure, so depth is counted per storage visited, not only per level.
-                newEntries.AddRange(RetrieveFileList(currentPath, (CFStorage)target, ++recursionCount));
+                newEntries.AddRange(RetrieveFileList(currentPath, cfs.OpenStorage(target.Name), ++recursionCount));
                 currentPath.RemoveAt(currentPath.Count - 1);
-            });
-
-            cfs.VisitEntries(action, false);
+            }
 
             return newEntries;
         }
@@ -72,7 +70,7 @@ namespace CydeTec.IO.FileFormat
         {
             if (disposing)
             {
-                _cfsRoot.Close();
+                _cfsRoot.Dispose();
             }
         }
 
@@ -94,14 +92,20 @@ namespace CydeTec.IO.FileFormat
 		public Stream OpenElementStream(string entryName)
 		{
 			var pathElements = entryName.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-			CFStorage stgRoot = _cfsRoot.RootStorage;
+			Storage stgRoot = _cfsRoot;
 			for (var i = 0; i < pathElements.Length - 1; i++)
 			{
-				stgRoot = stgRoot.GetStorage(pathElements[i]);
+				stgRoot = stgRoot.OpenStorage(pathElements[i]);
 			}
 
 			// Copies the whole stream into memory.
-			return new MemoryStream(stgRoot.GetStream(pathElements.Last()).GetData());
+			var data = new MemoryStream();
+			using (var stream = stgRoot.OpenStream(pathElements.Last()))
+			{
+				stream.CopyTo(data);
+			}
+			data.Position = 0;
+			return data;
 		}
     }
 }

@@ -53,7 +53,7 @@ namespace CydeTec.IO.FileFormat
                     return _office2003IndicatorFiles.Any(toc.Contains);
                 }
             }
-            catch (CFFileFormatException) {
+            catch (OpenMcdf.FileFormatException) {
                 return false;
             }
         }
