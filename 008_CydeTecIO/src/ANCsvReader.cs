@@ -16,7 +16,7 @@ namespace CydeTec.IO
     /// </summary>
     public class ANCsvReader : BaseImportReader, IImportReader
     {
-        private readonly CsvConfiguration _csvConfig = new CsvConfiguration() { AllowComments = true};
+        private readonly Configuration _csvConfig = new Configuration() { AllowComments = true};
 
         private CsvReader _csv;
 
@@ -43,7 +43,8 @@ namespace CydeTec.IO
             { 
            
                 tempCsv.Read();
-                var headers = tempCsv.FieldHeaders;
+                tempCsv.ReadHeader();
+                var headers = tempCsv.Context.HeaderRecord;
 
                 // A header repeated later overwrites the earlier index; empty header cells are
                 // left out of the map.
