@@ -6,7 +6,7 @@ namespace CydeTec.IO
 {
     public class IxreTix
     {
-        protected const char Delimiter = ',';
+        protected const char Separator = ',';
 
         public IxreTix()
         {
@@ -16,7 +16,7 @@ namespace CydeTec.IO
         /// A value containing a line break, the delimiter or a double quote must be wrapped in
         /// quotes, or it would split the field or the record.
         /// </summary>
-        private static readonly char[] _quotableChars = { '\r', '\n', Delimiter, '"' };
+        private static readonly char[] _quotableChars = { '\r', '\n', Separator, '"' };
         private static readonly char[] _escapableChars = { '"' };
 
         protected static void AddEncodingHeader(Stream outputStream, Encoding encoding)

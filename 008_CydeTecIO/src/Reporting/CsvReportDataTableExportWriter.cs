@@ -28,6 +28,16 @@ namespace CydeTec.IO.Reporting
             return string.Join(",", headers.Keys);
         }
 
+        /// <summary>
+        /// Hierarchical tables are flattened depth-first, while flat tables give one line a row.
+        /// </summary>
+        private IEnumerable<string> WriteDataRows(ReportDataTable data)
+        {
+            return data is HierarchicalReportDataTable
+                ? WriteHierarchialDataTable(data.Rows)
+                : data.Rows.Select(row => WriteRow(row));
+        }
+
         private IEnumerable<string> WriteHierarchialDataTable(IEnumerable<ReportDataTable.Row> rows)
         {
             // Rows with an Id of zero or below are skipped, and so are all their children.
