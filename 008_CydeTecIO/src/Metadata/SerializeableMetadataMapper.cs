@@ -30,6 +30,52 @@ namespace CydeTec.IO.Metadata
             return original.Select(Map);
         }
 
+        /// <summary>
+        /// Used when exporting Rules in a MetaData File: the Type is the rule's class, and each kind
+        /// of rule fills the members that import reads back for that class.
+        /// </summary>
+        public static SerializeableExtractionRule Map(ExtractionRule original)
+        {
+            var rule = new SerializeableExtractionRule
+            {
+                Id = original.Id,
+                Name = original.Name,
+                Description = original.Description,
+                Type = original.Class,
+                DataType = original.DataType.ToString(),
+                DataSubType = original.DataSubType,
+                MaskingPart = original.MaskingPart,
+                MaskingPercentage = original.MaskingPercentage
+            };
+
+            if (original is KeywordRule keywordRule)
+            {
+                rule.Keywords = keywordRule.ExtractionArguments;
+            }
+            else if (original is RegexRule regexRule)
+            {
+                rule.Expression = regexRule.Expression;
+                rule.CaptureIndex = regexRule.CaptureIndex;
+                rule.CaseSensitive = regexRule.CaseSensitive;
+            }
+            else if (original is PropertyRule propertyRule)
+            {
+                rule.PropertyId = propertyRule.Property?.Id ?? 0;
+                rule.CustomPropertyName = propertyRule.CustomPropertyName;
+                rule.CustomPropertyTypeId = propertyRule.CustomPropertyGroup?.Id ?? 0;
+                if (original.Class == "connectorProperty")
+                {
+                    rule.ConnectorPropertyName = propertyRule.Property?.UniqueName;
+                }
+                else
+                {
+                    rule.FilePropertyId = propertyRule.Property?.UniqueName;
+                }
+            }
+
+            return rule;
+        }
+
         public static IEnumerable<ExtractionRule> Map(IEnumerable<SerializeableExtractionRule> original)
         {
             // The resolver is fetched once, when Map is called, while Select only runs as the
