@@ -41,7 +41,7 @@ namespace CydeTec.IO.Actions
 
         public ImportExportType ExportType
         {
-            get { return ImportExportType.TestOutput; }
+            get { return ImportExportType.Csv; }
         }
 
         public void WriteOutput(ISchedulerWorkItem workItem, int taskProcessHistoryId, Stream outputStream)

@@ -39,7 +39,7 @@ namespace CydeTec.IO.Actions
 
         public ImportExportType ExportType
         {
-            get { return ImportExportType.PureReport; }
+            get { return ImportExportType.Xlsx; }
         }
 
         public void WriteOutput(ISchedulerWorkItem workItem, int taskProcessHistoryId, Stream outputStream)

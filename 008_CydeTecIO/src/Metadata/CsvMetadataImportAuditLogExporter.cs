@@ -45,7 +45,7 @@ namespace CydeTec.IO.Metadata
         {
             get
             {
-                return ImportExportType.Other;
+                return ImportExportType.Csv;
             }
         }
 

@@ -9,6 +9,8 @@ namespace CydeTec.IO.Reporting
     using CydeTec.Model.Actions;
     using CydeTec.Model.Analysis;
     using CydeTec.Model.IO;
+    using CydeTec.Model.MetaData;
+    using CydeTec.Model.Topology;
 
     /// <summary>
     /// Writes one CSV report of analysed files: a "Full Path" column, then the chosen basic
@@ -85,7 +87,7 @@ namespace CydeTec.IO.Reporting
 
                 switch (mapping)
                 {
-                    case BasicMetadataProperties.Folder:
+                    case BasicMetadataProperties.FolderPath:
                         WriteFolderPath(buffer, dataRecord, pathFormatter);
                         break;
                     case BasicMetadataProperties.FileName:
@@ -109,22 +111,22 @@ namespace CydeTec.IO.Reporting
                     case BasicMetadataProperties.FileFormat:
                         WriteFileFormat(buffer, dataRecord);
                         break;
-                    case BasicMetadataProperties.CreatedDateTime:
+                    case BasicMetadataProperties.CreatedDate:
                         WriteCreatedDate(buffer, dataRecord);
                         break;
-                    case BasicMetadataProperties.DateModified:
+                    case BasicMetadataProperties.LastModifiedDate:
                         WriteLastModifiedDate(buffer, dataRecord);
                         break;
-                    case BasicMetadataProperties.DateAccessed:
+                    case BasicMetadataProperties.LastAccessedDate:
                         WriteLastAccessedDate(buffer, dataRecord);
                         break;
-                    case BasicMetadataProperties.Owner:
+                    case BasicMetadataProperties.FileOwner:
                         WriteFileOwner(buffer, dataRecord);
                         break;
                     case BasicMetadataProperties.Themes:
                         WriteThemes(buffer, dataRecord);
                         break;
-                    case BasicMetadataProperties.SentenceSummary:
+                    case BasicMetadataProperties.SummarySentences:
                         WriteSentences(buffer, dataRecord);
                         break;
                 }

@@ -8,6 +8,8 @@ namespace CydeTec.IO.Reporting
     using CydeTec.Model.Actions;
     using CydeTec.Model.Analysis;
     using CydeTec.Model.IO;
+    using CydeTec.Model.MetaData;
+    using CydeTec.Model.Topology;
 
     /// <summary>
     /// Writes the same per-file report as the CSV writer, but typed cell values go to the workbook
@@ -39,7 +41,7 @@ namespace CydeTec.IO.Reporting
             {
                 switch (mapping)
                 {
-                    case BasicMetadataProperties.Folder:
+                    case BasicMetadataProperties.FolderPath:
                         cells.Add(pathFormatter(dataRecord.Connector, dataRecord.Parent.Path));
                         break;
                     case BasicMetadataProperties.FileName:
@@ -85,22 +87,22 @@ namespace CydeTec.IO.Reporting
                     case BasicMetadataProperties.FileFormat:
                         cells.Add(dataRecord.FileFormat);
                         break;
-                    case BasicMetadataProperties.CreatedDateTime:
+                    case BasicMetadataProperties.CreatedDate:
                         cells.Add(dataRecord.CreatedDate);
                         break;
-                    case BasicMetadataProperties.DateModified:
+                    case BasicMetadataProperties.LastModifiedDate:
                         cells.Add(dataRecord.LastModifiedDate);
                         break;
-                    case BasicMetadataProperties.DateAccessed:
+                    case BasicMetadataProperties.LastAccessedDate:
                         cells.Add(dataRecord.LastAccessedDate);
                         break;
-                    case BasicMetadataProperties.Owner:
+                    case BasicMetadataProperties.FileOwner:
                         cells.Add(dataRecord.Owner);
                         break;
                     case BasicMetadataProperties.Themes:
                         cells.Add(string.Join(", ", dataRecord.Themes.Select(t => t.Text)));
                         break;
-                    case BasicMetadataProperties.SentenceSummary:
+                    case BasicMetadataProperties.SummarySentences:
                         // Sentences are joined with three ASCII dots, while the CSV writer joins
                         // them with the ellipsis character.
                         cells.Add(string.Join(" ... ", dataRecord.Sentences.Select(s => s.SentenceText)));
