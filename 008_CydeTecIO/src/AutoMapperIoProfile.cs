@@ -21,18 +21,18 @@ namespace CydeTec.IO
     /// </summary>
     public class AutoMapperIoProfile : Profile
     {
-        protected override void Configure()
+        public AutoMapperIoProfile()
         {
-            Mapper.CreateMap<TransformationSet, TransformationSetIoData>();
-            Mapper.CreateMap<Transformation, TransformationIoData>();
-            Mapper.CreateMap<TransformationIoData, Transformation>();
+            CreateMap<TransformationSet, TransformationSetIoData>();
+            CreateMap<Transformation, TransformationIoData>();
+            CreateMap<TransformationIoData, Transformation>();
             // Nested analysis types and filters are mapped through Mapper, so their own maps below
             // must be registered before any mapping runs.
-            Mapper.CreateMap<IndexTemplate, SerializableIndexTemplate>()
+            CreateMap<IndexTemplate, SerializableIndexTemplate>()
                 .ForMember(sit => sit.AnalysisTypes, opt =>
                     opt.MapFrom(it => MapAnalysisTypesToFile(it.AnalysisTypes).ToList()))
                 .ForMember(sit => sit.MetadataFieldNames, opt =>
-                    opt.ResolveUsing<FieldNamesResolver>().FromMember(it => it.MetadataFieldIds))
+                    opt.MapFrom<FieldNamesResolver, IEnumerable<int>>(it => it.MetadataFieldIds))
                 .ForMember(sit => sit.Options, opt =>
                     opt.MapFrom(it => MapSettingsToDictionary(it.Options)))
                 .ForMember(sit => sit.ConditionalAnalysisFilters, opt =>
@@ -45,19 +45,19 @@ namespace CydeTec.IO
 
             // The filter type is saved by its enum name, not its number, so renaming an enum
             // member changes saved files.
-            Mapper.CreateMap<ConditionalAnalysisFilter, SerializableConditionalAnalysisFilter>()
+            CreateMap<ConditionalAnalysisFilter, SerializableConditionalAnalysisFilter>()
                 .ForMember(scaf => scaf.Type, opts =>
                     opts.MapFrom(caf => caf.Type.ToString()))
                 .ForMember(scaf => scaf.FieldName, opts =>
-                    opts.ResolveUsing<FieldNameResolver>().FromMember(caf => caf.FieldId));
+                    opts.MapFrom<FieldNameResolver, int>(caf => caf.FieldId));
 
 
-            Mapper.CreateMap<AnalysisType, SerializableAnalysisType>()
+            CreateMap<AnalysisType, SerializableAnalysisType>()
                 .ForMember(sat => sat.Options, opt=>
                     opt.MapFrom(at => MapSettingsToDictionary(at.Options)));
 
 
-            Mapper.CreateMap<SerializableAnalysisType, AnalysisType>()
+            CreateMap<SerializableAnalysisType, AnalysisType>()
                 .ForMember(at => at.Options, opt =>
                     opt.MapFrom(sat => MapSettingsFromDictionary(sat.Options)));
 
@@ -65,13 +65,13 @@ namespace CydeTec.IO
 
             // DataType, CustomPropertyName and Keywords are ignored on purpose; the saved keywords
             // go into KeywordArgs instead.
-            Mapper.CreateMap<SerializeableExtractionRule, ExtractionRuleDto>()
+            CreateMap<SerializeableExtractionRule, ExtractionRuleDto>()
                 .ForMember(dto => dto.DataType, opt => opt.Ignore())
                 .ForMember(dto => dto.CustomPropertyName, opt => opt.Ignore())
                 .ForMember(dto => dto.Keywords, opt => opt.Ignore())
                 .ForMember(dto => dto.KeywordArgs, opt => opt.MapFrom(s => s.Keywords));
 
-            Mapper.CreateMap<SerializeableFieldDefinition, FieldDefinitionDto>()
+            CreateMap<SerializeableFieldDefinition, FieldDefinitionDto>()
                 .ForMember(dto => dto.Rules, opt => opt.Ignore())
                 .ForMember(dto => dto.MatchStrategy, opt => opt.MapFrom(s => s.MatchStrategy.ToString()))
                 .ForMember(dto => dto.Type, opt => opt.MapFrom(s => s.FieldType))
