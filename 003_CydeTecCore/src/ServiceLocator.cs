@@ -141,7 +141,7 @@ namespace CydeTec.Core
 
         private static void LogResolutionError(ResolutionFailedException ex)
         {
-            Log.Fatal(string.Format("{0} - {1}", ServiceLocationFailedMessage, ex.NameRequested), ex);
+            Log.Fatal(ex, string.Format("{0} - {1}", ServiceLocationFailedMessage, ex.NameRequested));
         }
     }
 }
