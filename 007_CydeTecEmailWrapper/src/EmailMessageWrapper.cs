@@ -241,7 +241,7 @@ namespace CydeTec.EmailWrapper
         }
         private static IEnumerable<string> GetToAddresses(MsgReader.Outlook.Storage.Message msg)
         {
-            return GetRecipients(msg, MsgReader.Outlook.Storage.Recipient.RecipientType.To);
+            return GetRecipients(msg, MsgReader.Outlook.RecipientType.To);
         }
         private static IEnumerable<string> GetToAddresses(MsgReader.Mime.Message msg)
         {
@@ -251,7 +251,7 @@ namespace CydeTec.EmailWrapper
         }
         private static IEnumerable<string> GetCcAddresses(MsgReader.Outlook.Storage.Message msg)
         {
-            return GetRecipients(msg, MsgReader.Outlook.Storage.Recipient.RecipientType.Cc);
+            return GetRecipients(msg, MsgReader.Outlook.RecipientType.Cc);
         }
         private static IEnumerable<string> GetCcAddresses(MsgReader.Mime.Message msg)
         {
@@ -261,7 +261,7 @@ namespace CydeTec.EmailWrapper
         }
         private static IEnumerable<string> GetBccAddresses(MsgReader.Outlook.Storage.Message msg)
         {
-            return GetRecipients(msg, MsgReader.Outlook.Storage.Recipient.RecipientType.Bcc);
+            return GetRecipients(msg, MsgReader.Outlook.RecipientType.Bcc);
         }
 
         private static IEnumerable<string> GetBccAddresses(MsgReader.Mime.Message msg)
@@ -410,23 +410,23 @@ namespace CydeTec.EmailWrapper
 
         private static DateTime? GetDateSent(MsgReader.Outlook.Storage.Message msg)
         {
-            return msg.SentOn;
+            return msg.SentOn?.UtcDateTime;
         }
 
         private static DateTime? GetDateSent(MsgReader.Mime.Message msg)
         {
-            DateTime? extractedDate = msg.Headers?.DateSent;
+            DateTime? extractedDate = msg.Headers?.DateSent.UtcDateTime;
 
             // The header reports a missing date as DateTime.MinValue, so that value is mapped to
             // null.
             return extractedDate == null || extractedDate == DateTime.MinValue
                         ? null
-                        : msg.Headers?.DateSent;
+                        : msg.Headers?.DateSent.UtcDateTime;
         }
 
         private static DateTime? GetDateReceived(MsgReader.Outlook.Storage.Message msg)
         {
-            return msg.ReceivedOn;
+            return msg.ReceivedOn?.UtcDateTime;
         }
 
         private static DateTime? GetDateReceived(MsgReader.Mime.Message msg)
@@ -434,7 +434,7 @@ namespace CydeTec.EmailWrapper
             // Only the first Received header is used; without one, or with an unset date, the sent
             // date is returned instead.
             var extractedDate = msg.Headers?.Received != null && msg.Headers.Received.Any()
-                                    ? msg.Headers.Received.First().Date
+                                    ? msg.Headers.Received.First().Date?.UtcDateTime ?? DateTime.MinValue
                                     : DateTime.MinValue;
 
 
@@ -444,7 +444,7 @@ namespace CydeTec.EmailWrapper
 
         }
 
-        private static IEnumerable<string> GetRecipients(MsgReader.Outlook.Storage.Message msg, MsgReader.Outlook.Storage.Recipient.RecipientType recipientType)
+        private static IEnumerable<string> GetRecipients(MsgReader.Outlook.Storage.Message msg, MsgReader.Outlook.RecipientType recipientType)
         {
             return msg.Recipients == null || !msg.Recipients.Any()
                             ? new List<string>()
