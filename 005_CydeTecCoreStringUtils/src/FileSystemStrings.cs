@@ -17,7 +17,7 @@ namespace CydeTec.Core.StringUtils
         /// <param name="path"></param>
         /// <param name="trimTrailingSeparators"></param>
         /// <returns></returns>
-        public static string NamePart(string path, bool trimTrailingSeparators = false)
+        public static string NamePart(this string path, bool trimTrailingSeparators = false)
         {
             // Trimming matters for "dir/sub/", which otherwise yields an empty name.
             var actual = trimTrailingSeparators ? path.TrimEnd(_sepChars) : path;

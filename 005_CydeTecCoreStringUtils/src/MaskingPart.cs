@@ -6,6 +6,7 @@ namespace CydeTec.Core.StringUtils
 	public enum MaskingPart
 	{
 		NotInitialized = 0,
+		None = NotInitialized,
 		Left,
 		Right,
         Middle

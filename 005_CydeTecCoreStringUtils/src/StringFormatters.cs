@@ -62,12 +62,12 @@ namespace CydeTec.Core.StringUtils
             return query;
         }
 
-        public static string FormatCamelCase(object value)
+        public static string FormatCamelCase(this object value)
         {
             return FormatCamelCase(value.ToString());
         }
 
-        public static string FormatCamelCase(string value)
+        public static string FormatCamelCase(this string value)
         {
             // Strings that already contain a space are returned as-is and are not cached.
             if (value.Contains(Space))

@@ -74,7 +74,7 @@ namespace CydeTec.Core.StringUtils
 		/// <summary>
 		/// A method to get the file part of the URL.
 		/// </summary>
-		public static string ResourceFileName(string uri)
+		public static string ResourceFileName(this string uri)
 		{
 			uri = RemoveTrailingSlash(uri);
 			string result = null;
@@ -160,7 +160,7 @@ namespace CydeTec.Core.StringUtils
 			}
 		}
 
-		public static string Decode(string original)
+		public static string Decode(this string original)
 		{
 			return Decode(original, false);
 		}
@@ -168,7 +168,7 @@ namespace CydeTec.Core.StringUtils
 		/// <summary>
 		/// Return a decoded path (utf-8 char appear as UTF-8 chars)
 		/// </summary>
-		public static string Decode(string original, bool removeProtocol)
+		public static string Decode(this string original, bool removeProtocol)
 		{
 			// The protocol-removing path also turns file addresses into backslash paths.
 			if (removeProtocol)
