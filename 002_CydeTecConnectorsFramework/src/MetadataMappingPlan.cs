@@ -66,7 +66,7 @@ namespace CydeTec.ConnectorsFramework
 
             public int GetHashCode(IMetadataField obj)
             {
-                return obj.GetHashCode();
+                return obj.Name.GetHashCode();
             }
         }
 

@@ -1,0 +1,9 @@
+namespace CydeTec.ConnectorsFramework
+{
+    /// <summary>
+    /// A property of a metadata field.
+    /// </summary>
+    public interface IFieldProperty
+    {
+    }
+}
