@@ -30,7 +30,7 @@ namespace CydeTec.NetworkDiscovery.Smb
             var auth = new NtlmPasswordAuthentication(credential.Domain, credential.UserName, credential.Password);
             // SmbFile treats a path as a directory only when it ends with '/'. Without the slash,
             // listing the share fails.
-            if (!smbUri.PathAndQuery.EndsWith('/'))
+            if (!smbUri.PathAndQuery.EndsWith("/"))
             {
                 smbUri = new Uri(smbUri.AbsoluteUri + "/");
             }
