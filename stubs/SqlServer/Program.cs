@@ -14,7 +14,8 @@ namespace SqlServerStandIn
     /// Command line:
     /// <c>dotnet SqlServer.dll [--port N] [--data folder] [--login user:password]... [--seed Catalog=file.sql]...</c>
     /// The port (default 1433, 0 for any free one) may also come from the SQLSERVER_STANDIN_PORT
-    /// environment setting. Catalog <c>X</c> is the SQLite file <c>folder/X.db</c>.
+    /// environment setting. Catalog <c>X</c> is the SQLite file <c>folder/X.db</c>; <c>--seed</c> creates a
+    /// catalog that does not exist yet by running the script on it.
     /// </summary>
     public static class Program
     {

@@ -19,9 +19,13 @@ namespace SqlServerStandIn
             _folder = folder;
         }
 
-        /// <summary>Creates the catalog's file if needed and runs a script on it.</summary>
+        /// <summary>Creates a catalog that does not exist yet from a script.</summary>
         public void Seed(string catalog, string script)
         {
+            if (FindFile(catalog) != null)
+            {
+                return;
+            }
             using (var session = new SqliteSession(catalog, Path.Combine(_folder, catalog + ".db"), SqliteOpenMode.ReadWriteCreate))
             {
                 session.Execute(script, new List<RpcParameter>(), out _);
@@ -31,8 +35,7 @@ namespace SqlServerStandIn
         /// <summary>Opens an existing catalog (names match without regard to case); null when there is none.</summary>
         public SqliteSession Open(string catalog)
         {
-            string file = Directory.GetFiles(_folder, "*.db")
-                .FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), catalog, StringComparison.OrdinalIgnoreCase));
+            string file = FindFile(catalog);
             if (file != null)
             {
                 return new SqliteSession(Path.GetFileNameWithoutExtension(file), file, SqliteOpenMode.ReadWrite);
@@ -40,6 +43,12 @@ namespace SqlServerStandIn
             return string.Equals(catalog, "master", StringComparison.OrdinalIgnoreCase)
                 ? new SqliteSession("master", ":memory:", SqliteOpenMode.Memory)
                 : null;
+        }
+
+        private string FindFile(string catalog)
+        {
+            return Directory.GetFiles(_folder, "*.db")
+                .FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), catalog, StringComparison.OrdinalIgnoreCase));
         }
     }
 
