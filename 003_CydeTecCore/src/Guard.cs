@@ -12,13 +12,13 @@ namespace CydeTec.Core
     /// </summary>
     public static class Guard
     {
-        public static void ArgumentNull(object value, string paramName)
+        public static void ArgumentNull(this object value, string paramName)
         {
             if (value == null)
                 throw new ArgumentNullException(paramName);
         }
 
-        public static void ArgumentNullOrEmpty(string value, string paramName)
+        public static void ArgumentNullOrEmpty(this string value, string paramName)
         {
             // Checked first so that null gives ArgumentNullException and only an empty string
             // gives ArgumentException.
@@ -27,7 +27,7 @@ namespace CydeTec.Core
                 throw new ArgumentException(string.Format("The parameter {0} was null or empty", paramName), paramName);
         }
 
-        public static void ArgumentNullOrEmpty<T>(IEnumerable<T> value, string paramName)
+        public static void ArgumentNullOrEmpty<T>(this IEnumerable<T> value, string paramName)
         {
             ArgumentNull(value, paramName);
             // Any() starts enumerating, so a lazy sequence is run up to its first element.
@@ -55,20 +55,20 @@ namespace CydeTec.Core
                 throw new ArgumentException("Date value must be set.", paramName);
         }
 
-        public static void ArgumentUnacceptable<T>(T value, T unacceptableValue, string paramName)
+        public static void ArgumentUnacceptable<T>(this T value, T unacceptableValue, string paramName)
         {
             // Equals is called on value, so for a reference type value must not be null.
             if (value.Equals(unacceptableValue))
                 throw new ArgumentException(string.Format("The parameter {0} cannot have the value {1}", paramName, unacceptableValue), paramName);
         }
 
-        public static void ArgumentNotGreaterThanZero(long value, string paramName)
+        public static void ArgumentNotGreaterThanZero(this long value, string paramName)
         {
             if (value <= 0)
                 throw new ArgumentException(string.Format("The parameter {0} must be greater than zero", paramName), paramName);
         }
 
-        public static void ArgumentNotGreaterThanZero(int value, string paramName)
+        public static void ArgumentNotGreaterThanZero(this int value, string paramName)
         {
             if (value <= 0)
                 throw new ArgumentException(string.Format("The parameter {0} must be greater than zero", paramName), paramName);
@@ -109,7 +109,7 @@ namespace CydeTec.Core
                 throw new ArgumentException(string.Format("Date must be in the past [{0} after {1}].", value, targetDate), paramName);
         }
 
-        public static void ArgumentNotUtcDate(DateTime value, string paramName)
+        public static void ArgumentNotUtcDate(this DateTime value, string paramName)
         {
             // MinValue and MaxValue pass whatever their Kind, as sentinel values.
             if (value.Kind != DateTimeKind.Utc && value != DateTime.MinValue && value != DateTime.MaxValue)
@@ -251,7 +251,7 @@ namespace CydeTec.Core
         /// </example>
         /// <param name="isTrue">The function that should be true</param>
         /// <param name="paramNames">The parameter names to use</param>
-        public static void ArgumentIsNotAsExpected(Func<bool> isTrue, string[] paramNames)
+        public static void ArgumentIsNotAsExpected(Func<bool> isTrue, params string[] paramNames)
         {
             // Throws when the function returns true, so the function expresses the invalid case.
             // The exception's parameter name is the joined list, e.g. "start, end".

@@ -8,6 +8,7 @@ namespace CydeTec.Model.Analysis
     using Core.Utilities;
     using Reporting;
     using Topology;
+    using MetadataValue = CydeTec.Model.MetaData.MetadataValue;
     /// <summary>
     /// Metadata values are held one per field name; repeated values for a field are joined into one
     /// entry.

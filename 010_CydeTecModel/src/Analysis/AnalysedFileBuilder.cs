@@ -2,6 +2,7 @@ using CydeTec.Core;
 using CydeTec.Model.MetaData;
 using CydeTec.Model.Reporting;
 using CydeTec.Model.Topology;
+using MetadataValue = CydeTec.Model.MetaData.MetadataValue;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using CydeTec.Core;
-using CydeTec.Model.Helpers;
 
 namespace CydeTec.Model.Analysis
 {

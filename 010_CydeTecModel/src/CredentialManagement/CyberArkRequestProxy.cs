@@ -1,16 +1,8 @@
-using CyberArk.AIM.NetPasswordSDK.Exceptions;
 using System;
 using CyberArk.AIM.NetPasswordSDK;
 
 namespace CydeTec.Model.CredentialManagement
 {
-    public interface ICyberArkRequestProxy
-    {
-        string Safe { set; }
-        string Folder { set; }
-        string Object { set; }
-    }
-    
     /// <summary>
     /// Plain holder for the vault lookup fields.
     /// </summary>

@@ -5,12 +5,6 @@ using System.Security;
 
 namespace CydeTec.Model.CredentialManagement
 {
-    public interface ICyberArkResponseProxy
-    {
-        string UserName { get; }
-        SecureString SecureContent { get; }
-    }
-
     /// <summary>
     /// Wraps the SDK password response. A null response or content gives a null user name and an
     /// empty SecureString.

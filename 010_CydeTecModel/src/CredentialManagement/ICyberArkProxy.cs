@@ -7,9 +7,9 @@ namespace CydeTec.Model.CredentialManagement
     /// </summary>
     public interface ICyberArkRequestProxy
     {
-        string Safe { get; }
-        string Folder { get; }
-        string Object { get; }
+        string Safe { get; set; }
+        string Folder { get; set; }
+        string Object { get; set; }
     }
 
     /// <summary>

@@ -258,6 +258,11 @@ namespace CydeTec.Model.Indexing
 			}
 		}
 
+		public override string GetFullDescription(TaskType taskType = TaskType.Uninitialized)
+		{
+			return GetSummary(taskType);
+		}
+
 		public override string GetStatus(TaskData taskData)
 		{
 			// Looks the task up by type, not by Id, and throws if this index has no task of that

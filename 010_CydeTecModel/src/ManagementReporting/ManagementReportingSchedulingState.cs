@@ -4,7 +4,6 @@ using CydeTec.Core;
 using CydeTec.Model.CredentialManagement;
 using CydeTec.Model.Scheduling;
 using CydeTec.Model.Services.CredentialManagement;
-using CydeTec.Model.Services.REST;
 
 namespace CydeTec.Model.ManagementReporting
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CydeTec.Core;
-using CydeTec.Model.Data.Taxonomy.String;
 using CydeTec.Model.Services.MetaData;
 
 namespace CydeTec.Model.MetaData

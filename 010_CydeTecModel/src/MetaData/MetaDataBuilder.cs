@@ -1,5 +1,4 @@
 using CydeTec.Core;
-using CydeTec.Core.Data;
 using CydeTec.Model.Data.DbModel;
 using CydeTec.Model.MetaData.Dto;
 using CydeTec.Model.MetaData.ValueConverters;
@@ -8,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using CydeTec.Model.Connector.MetaDataProperties;
 
 namespace CydeTec.Model.MetaData
 {

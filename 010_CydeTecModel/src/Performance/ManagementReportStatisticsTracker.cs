@@ -1,5 +1,6 @@
 using CydeTec.ConnectorsFramework;
 using CydeTec.Model.Scheduling;
+using CydeTec.Model.Topology;
 using CydeTec.Model.Services.ConnectorFramework;
 using CydeTec.Model.Services.StorageTiering;
 using CydeTec.Model.Services.Topology;

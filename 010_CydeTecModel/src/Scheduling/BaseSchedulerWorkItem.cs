@@ -4,16 +4,6 @@ using System.Linq;
 
 namespace CydeTec.Model.Scheduling
 {
-	public interface ISchedulerWorkItem
-	{
-		string GetSummary(TaskType taskType = TaskType.Uninitialized);
-		string GetFullDescription(TaskType taskType = TaskType.Uninitialized);
-		string GetStatus(TaskData task);
-
-		TaskData GetActiveTask();
-		TaskData GetTask(long taskId);
-	}
-
 	public abstract class BaseSchedulerWorkItem : ISchedulerWorkItem
 	{
 		public abstract string GetSummary(TaskType taskType = TaskType.Uninitialized);

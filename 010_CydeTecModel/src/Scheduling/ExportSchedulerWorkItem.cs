@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using CydeTec.Core;
-using TaskStatus = CydeTec.Model.TaskStatus;
+using TaskStatus = CydeTec.Model.Scheduling.TaskStatus;
 
 namespace CydeTec.Model.Scheduling
 {

@@ -1,5 +1,4 @@
 using CydeTec.Core;
-using CydeTec.Core.Misc;
 using CydeTec.Core.StringUtils;
 using CydeTec.Model.Data.DbModel;
 using System;

@@ -6,6 +6,7 @@ using CydeTec.Model.Data;
 using CydeTec.Model.MetaData;
 using CydeTec.Model.Reporting;
 using CydeTec.Model.Reporting.SavedViews;
+using FieldDefinition = CydeTec.Model.MetaData.FieldDefinition;
 
 namespace CydeTec.Model.WorkPackages {
     /// <summary>

@@ -1,4 +1,3 @@
-using CydeTec.Model.Reporting.ReportTypes;
 using CydeTec.Model.Reporting.SavedViews;
 using CydeTec.Model.Topology;
 

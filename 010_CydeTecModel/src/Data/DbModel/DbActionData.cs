@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using CydeTec.Model.Actions;
-using CydeTec.Model.Export;
 using CydeTec.Model.MetaData;
 using CydeTec.Model.Reporting;
 using CydeTec.Model.Reporting.SavedViews;
 using CydeTec.Model.Scheduling;
 using CydeTec.Model.Topology;
+using MetadataValue = CydeTec.Model.MetaData.MetadataValue;
 
 namespace CydeTec.Model.Data.DbModel
 {

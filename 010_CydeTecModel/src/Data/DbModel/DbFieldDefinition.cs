@@ -1,5 +1,4 @@
 using CydeTec.Model.Configuration;
-using CydeTec.Model.Configuration.Collections;
 using CydeTec.Model.Topology;
 
 namespace CydeTec.Model.Data.DbModel

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CydeTec.Model.Reporting.SavedViews;
-using CydeTec.Model.Services.SavedViews;
 
 namespace CydeTec.Model.Data.Reporting
 {

@@ -1,10 +1,8 @@
 using CydeTec.Core;
-using CydeTec.Model.BusinessLogic.Permissions;
 using CydeTec.Model.MetaData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CydeTec.Core.ACL;
 
 namespace CydeTec.Model.MetaData.Usages
 {

@@ -1,5 +1,4 @@
 using CydeTec.Core;
-using CydeTec.Model.Connector.MetaDataProperties;
 using CydeTec.Model.Providers.Metadata;
 using AutoMapper;
 using System.Collections.Generic;

@@ -7,8 +7,8 @@ namespace CydeTec.Model.Reporting.SavedViews
     using System.Xml.Serialization;
     using Actions;
     using Core;
-    using Data.DbModel;
-    using Data.Reporting;
+    using CydeTec.Model.Data.DbModel;
+    using CydeTec.Model.Data.Reporting;
     using Dto;
     using MetaData;
     using Topology;

@@ -6,7 +6,6 @@ using System.Text;
 using CydeTec.Core.Hashing;
 using CydeTec.Model.Actions;
 using CydeTec.Model.Actions.ActionData;
-using CydeTec.Model.Actions.ActionTypes;
 using CydeTec.Model.Data.Reporting;
 
 namespace CydeTec.Model.Reporting.SavedViews

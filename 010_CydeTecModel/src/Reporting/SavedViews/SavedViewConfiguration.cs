@@ -7,10 +7,11 @@ namespace CydeTec.Model.Reporting.SavedViews
     using Actions;
     using Core;
     using Core.StringUtils;
-    using Data.DbModel;
-    using Data.Reporting;
+    using CydeTec.Model.Data.DbModel;
+    using CydeTec.Model.Data.Reporting;
     using Dto;
     using MetaData;
+    using FieldDefinition = CydeTec.Model.Reporting.FieldDefinition;
 
     /// <summary>
     /// Report settings and filters. A filter bound counts as unset when it is zero, or

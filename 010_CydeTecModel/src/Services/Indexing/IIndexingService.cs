@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CydeTec.Model.Indexing;
-using CydeTec.Model.Locations;
 using CydeTec.Model.Scheduling;
 using System.IO;
 using System.Security.Permissions;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CydeTec.Model.Data.Search;
 using CydeTec.Model.Data.Search.Response;
 using CydeTec.Model.MetaData.Usages;
-using CydeTec.Model.ResultCapture;
 using CydeTec.Model.Search;
 using CydeTec.Model.Services.MetaData;
 using CydeTec.Model.Security;
@@ -28,7 +27,7 @@ namespace CydeTec.Model.Services.Search
         /// Indexes the given files under startLocation, and the population mode picks which fields
         /// are written.
         /// </summary>
-        PopulateIndexResult PopulateIndex(int startLocation, FieldPopulationMode lucenePopulationMode, IEnumerable<Analysis.AnalysedFile> fileList);
+        PopulateIndexResult PopulateIndex(int startLocation, FieldPopulationMode lucenePopulationMode, IEnumerable<CydeTec.Model.Analysis.AnalysedFile> fileList);
 
         /// <summary>
         /// Takes the ids of files whose index entries are stale and should be removed.

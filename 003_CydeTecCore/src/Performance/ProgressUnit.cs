@@ -1,0 +1,11 @@
+namespace CydeTec.Core.Performance
+{
+    /// <summary>
+    /// Whether a progress value is a percentage or a plain count.
+    /// </summary>
+    public enum ProgressUnit
+    {
+        Percentage,
+        Value
+    }
+}
