@@ -22,53 +22,53 @@ namespace CydeTec.Model
     /// </summary>
     public class AutoMapperModelProfile : Profile
     {
-        protected override void Configure()
+        public AutoMapperModelProfile()
         {
             // Database mappings 
-            Mapper.CreateMap<DbIndexTemplate, IndexTemplate>()
+            CreateMap<DbIndexTemplate, IndexTemplate>()
                 .ForMember(m => m.AnalysisTypes, opt => opt.MapFrom(db => db.AnalysisTypes ?? new List<AnalysisType>()))
                 .ForMember(m => m.MetadataFieldIds, opt => opt.MapFrom(db => db.MetadataFieldIds ?? new List<int>()))
                 .ForMember(m => m.ConditionalAnalysisFilters, opt => opt.MapFrom(db => db.ConditionalAnalysisFilters ?? new List<ConditionalAnalysisFilter>()))
                 .ForMember(m => m.ExtensionsForAnalysis, opt => opt.MapFrom(db => db.ExtensionsForAnalysis ?? new List<FileExtension>()));
 
             // Index Template Dto Mappings
-            Mapper.CreateMap<IndexTemplateDto, IndexTemplate>()
-                .ForMember(m => m.DateModified, opt => opt.UseValue(DateTime.UtcNow))
+            CreateMap<IndexTemplateDto, IndexTemplate>()
+                .ForMember(m => m.DateModified, opt => opt.MapFrom(_ => DateTime.UtcNow))
                 .ForMember(m => m.ExtensionsForAnalysis, opt => opt.MapFrom(dto => MapExtensions(dto.ExtensionsForAnalysis)))
                 .ForMember(m => m.ConditionalAnalysisFilters, opt => opt.MapFrom(dto => MapConditionalAnalysisFilters(dto.ConditionalAnalysisFilter)))
                 .ForMember(m => m.Options, opt => opt.MapFrom(dto => dto.AllOptions));
 
-            Mapper.CreateMap<ConditionalAnalysisFilterDto, ConditionalAnalysisFilter>()
+            CreateMap<ConditionalAnalysisFilterDto, ConditionalAnalysisFilter>()
                .ForMember(m => m.Type, opt => opt.MapFrom(dto => (ConditionalAnalysisFilterType) dto.Type));
 
             // Extraction Rule database to view model mappings
-            Mapper.CreateMap<DbExtractionRule, RegexRule>()
+            CreateMap<DbExtractionRule, RegexRule>()
                 .ForMember(m => m.Class, opt => opt.MapFrom(db => db.ClassName))
                 .AfterMap((db, m) => m.ParseExtractionArguments(db.Args));
 
-            Mapper.CreateMap<DbExtractionRule, KeywordRule>()
+            CreateMap<DbExtractionRule, KeywordRule>()
                 .ForMember(m => m.Class, opt => opt.MapFrom(db => db.ClassName))
                 .AfterMap((db, m) => m.ParseExtractionArguments(db.Args));
 
-            Mapper.CreateMap<DbExtractionRule, PropertyRule>()
+            CreateMap<DbExtractionRule, PropertyRule>()
                 .ForMember(m => m.Class, opt => opt.MapFrom(db => db.ClassName))
                 .AfterMap((db, m) => m.ParseExtractionArguments(db.Args));
 
             // Single-value and multi-value rules read from the database always get the String data
             // type.
-            Mapper.CreateMap<DbExtractionRule, SingleValueRule>()
-                .ForMember(m => m.DataType, opt => opt.UseValue(RuleDataType.String));
+            CreateMap<DbExtractionRule, SingleValueRule>()
+                .ForMember(m => m.DataType, opt => opt.MapFrom(_ => RuleDataType.String));
 
-            Mapper.CreateMap<DbExtractionRule, MultiValueRule>()
-                .ForMember(m => m.DataType, opt => opt.UseValue(RuleDataType.String));
+            CreateMap<DbExtractionRule, MultiValueRule>()
+                .ForMember(m => m.DataType, opt => opt.MapFrom(_ => RuleDataType.String));
 
-            Mapper.CreateMap<DbExtractionRule, SkeletonRule>();
+            CreateMap<DbExtractionRule, SkeletonRule>();
 
             // Field Definition database model mappings 
-            Mapper.CreateMap<DbFieldDefinition, RuleFieldDefinition>()
+            CreateMap<DbFieldDefinition, RuleFieldDefinition>()
                 .AfterMap((db, m) => m.ParseConfigString(db.ConfigString));
 
-            Mapper.CreateMap<DbFieldDefinition, MultiValueRuleFieldDefinition>()
+            CreateMap<DbFieldDefinition, MultiValueRuleFieldDefinition>()
                 .ForMember(db => db.ValueRule, opt => opt.Ignore())
                 .ForMember(db => db.StorageRule, opt => opt.Ignore())
                 .AfterMap((db, m) =>
@@ -79,27 +79,27 @@ namespace CydeTec.Model
                         MapMultiValueFieldRules(db, m);
                     });
 
-            Mapper.CreateMap<DbFieldDefinition, MarkupFieldDefinition>()
-                .ForMember(m => m.IsForMarkup, opt => opt.UseValue(true))
+            CreateMap<DbFieldDefinition, MarkupFieldDefinition>()
+                .ForMember(m => m.IsForMarkup, opt => opt.MapFrom(_ => true))
                 .AfterMap((db, m) => m.ParseConfigString(db.ConfigString));
 
             // IsForClassification is always false for classification definitions from both
             // sources.
-            Mapper.CreateMap<DbFieldDefinition, ClassificationFieldDefinition>()
-                .ForMember(m => m.IsForClassification, opt => opt.UseValue(false))
+            CreateMap<DbFieldDefinition, ClassificationFieldDefinition>()
+                .ForMember(m => m.IsForClassification, opt => opt.MapFrom(_ => false))
                 .AfterMap((db, m) => m.ParseConfigString(db.ConfigString));
 
             // Extraction Rule DTO to view model mappings
-            Mapper.CreateMap<ExtractionRuleDto, SkeletonRule>();
+            CreateMap<ExtractionRuleDto, SkeletonRule>();
 
-            Mapper.CreateMap<ExtractionRuleDto, RegexRule>()
+            CreateMap<ExtractionRuleDto, RegexRule>()
                 .ForMember(m => m.Class, opt => opt.MapFrom(dto => dto.Type))
                 .ForMember(m => m.Expression, opt => opt.MapFrom(dto => dto.Expression.Trim()))
-                .ForMember(m => m.LastChanged, opt => opt.UseValue(DateTime.UtcNow));
+                .ForMember(m => m.LastChanged, opt => opt.MapFrom(_ => DateTime.UtcNow));
 
-            Mapper.CreateMap<ExtractionRuleDto, KeywordRule>()
+            CreateMap<ExtractionRuleDto, KeywordRule>()
                 .ForMember(m => m.Class, opt => opt.MapFrom(dto => dto.Type))
-                .ForMember(m => m.LastChanged, opt => opt.UseValue(DateTime.UtcNow))
+                .ForMember(m => m.LastChanged, opt => opt.MapFrom(_ => DateTime.UtcNow))
                 .ForMember(m => m.CaseSensitive, opt => opt.Ignore())
                 .ForMember(m => m.Expression, opt => opt.Ignore())
                 .ForMember(m => m.Keywords, opt => opt.Ignore())
@@ -120,13 +120,13 @@ namespace CydeTec.Model
                         }
                     });
             
-            Mapper.CreateMap<KeywordDto, Keyword>()
+            CreateMap<KeywordDto, Keyword>()
                 .ForMember(m => m.Term, opt => opt.MapFrom(dto => dto.Term.Trim().CollapseWhiteSpace()))
                 .ForMember(m => m.Synonyms, opt => opt.MapFrom(dto => dto.Synonyms));
 
-            Mapper.CreateMap<ExtractionRuleDto, PropertyRule>()
+            CreateMap<ExtractionRuleDto, PropertyRule>()
                 .ForMember(m => m.Class, opt => opt.MapFrom(dto => dto.Type))
-                .ForMember(m => m.LastChanged, opt => opt.UseValue(DateTime.UtcNow))
+                .ForMember(m => m.LastChanged, opt => opt.MapFrom(_ => DateTime.UtcNow))
                 .ForMember(m => m.Property, opt => opt.MapFrom(dto => dto.Property != null && dto.Property.Id > 0
                     ? new BasicExtractionRuleProperty(dto.Property.Id)
                     : null))
@@ -135,27 +135,27 @@ namespace CydeTec.Model
                     : null));
 
             // Field Definition DTO to view model mappings
-            Mapper.CreateMap<FieldDefinitionDto, RuleFieldDefinition>()
+            CreateMap<FieldDefinitionDto, RuleFieldDefinition>()
                 .ForMember(m => m.FieldType, opt => opt.MapFrom(dto => dto.Type))
                 .ForMember(m => m.Rules, opt => opt.MapFrom(dto => MetaDataBuilder.BuildSkeletonRules(dto.Rules)));
 
-            Mapper.CreateMap<FieldDefinitionDto, MultiValueRuleFieldDefinition>()
+            CreateMap<FieldDefinitionDto, MultiValueRuleFieldDefinition>()
                 .ForMember(m => m.FieldType, opt => opt.MapFrom(dto => dto.Type))
                 .ForMember(m => m.Rules, opt => opt.MapFrom(dto => MetaDataBuilder.BuildSkeletonRules(dto.Rules)))
                 .ForMember(m => m.ValueRule, opt => opt.MapFrom(dto => MapFieldDtoValueRule(dto.ValueRule)));
 
-            Mapper.CreateMap<FieldDefinitionDto, MarkupFieldDefinition>()
+            CreateMap<FieldDefinitionDto, MarkupFieldDefinition>()
                 .ForMember(m => m.FieldType, opt => opt.MapFrom(dto => dto.Type))
-                .ForMember(m => m.IsForMarkup, opt => opt.UseValue(true))
+                .ForMember(m => m.IsForMarkup, opt => opt.MapFrom(_ => true))
                 .ForMember(m => m.Choices, opt => opt.MapFrom(dto => dto.IsRestricted ? dto.Choices.OrderBy(c => c).ToList() : null));
 
-            Mapper.CreateMap<FieldDefinitionDto, ClassificationFieldDefinition>()
+            CreateMap<FieldDefinitionDto, ClassificationFieldDefinition>()
                 .ForMember(m => m.FieldType, opt => opt.MapFrom(dto => dto.Type))
-                .ForMember(m => m.IsForClassification, opt => opt.UseValue(false))
+                .ForMember(m => m.IsForClassification, opt => opt.MapFrom(_ => false))
                 .ForMember(m => m.TaxonomyPath, opt => opt.MapFrom(dto => dto.TaxonomyNode));
 
             // Storage Tiering DbModel to View model projections 
-            Mapper.CreateMap<DbStorageTier, StorageTier>()
+            CreateMap<DbStorageTier, StorageTier>()
                 .ForMember(m => m.Id, opts => opts.MapFrom(db => db.stid))
                 .ForMember(m => m.ContainerIds, opts => opts.MapFrom(db => 
                     (db.ContainerInfoes.Any()) 
@@ -167,7 +167,7 @@ namespace CydeTec.Model
                     : 0));
             
             // Storage Tiering DTO to View model projections
-            Mapper.CreateMap<StorageTierDto, StorageTier>()
+            CreateMap<StorageTierDto, StorageTier>()
                 .ForMember(m => m.ItemCost, opts => opts.MapFrom(dto => dto.ItemCostRaw));
 
         }

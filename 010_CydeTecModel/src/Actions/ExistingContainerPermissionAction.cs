@@ -11,6 +11,7 @@ namespace CydeTec.Model.Actions
         Uninitialized = 0,
         Abort = 1,
         UseExisting = 2,
-        Merge = 3
+        Merge = 3,
+        None = Uninitialized
     }
 }

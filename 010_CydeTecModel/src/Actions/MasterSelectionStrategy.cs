@@ -40,7 +40,7 @@ namespace CydeTec.Model.Actions
 				// arguments.
 				Guard.ArgumentNotGreaterThanZero(aoiId, "aoiId");
 				// Without a name the area is built from the id alone.
-				loc = string.IsNullOrEmpty(aoiName) ? AoiBuilder.Build(aoiId) : AoiBuilder.Build(aoiId, aoiName, null, false, false, null);
+				loc = string.IsNullOrEmpty(aoiName) ? AoiBuilder.Build(aoiId) : AoiBuilder.Build(aoiId, aoiName, null, false, false);
 			}
 			return new MasterSelectionStrategy { Type = type, Location = loc };
 		}

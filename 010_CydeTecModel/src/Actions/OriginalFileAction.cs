@@ -8,6 +8,10 @@ namespace CydeTec.Model.Actions
         NotInitialized,
         Keep,
         Shortcut,
-        Remove
+        Remove,
+        /// <summary>
+        /// The same as NotInitialized: the original file is left as it is.
+        /// </summary>
+        NoAction = NotInitialized
     }
 }

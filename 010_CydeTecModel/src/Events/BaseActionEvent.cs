@@ -46,7 +46,7 @@ namespace CydeTec.Model.Events
 
         public override long? GetTaskId()
         {
-            return ActionContext.ActionData.GetTask().ID;
+            return ActionContext.ActionData.Task.ID;
         }
     }
 }

@@ -7,6 +7,10 @@ namespace CydeTec.Model.Licensing
     {
         NotInitialized=0,
         Volume,
-        Unlimited
+        Unlimited,
+        /// <summary>
+        /// A capacity-limited licence: the same as Volume.
+        /// </summary>
+        Used = Volume
     }
 }

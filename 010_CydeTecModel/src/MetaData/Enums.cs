@@ -29,7 +29,11 @@ namespace CydeTec.Model.MetaData
         FirstValueClassifcation,
 
         [Description("Proximity matching rules")]
-        MultipleMatchingRules
+        MultipleMatchingRules,
+        /// <summary>
+        /// Not a field type; dropped when looking fields up by type.
+        /// </summary>
+        Invalid = -1
     }
 
     public enum FieldMatchingMode
@@ -50,7 +54,8 @@ namespace CydeTec.Model.MetaData
         Uninitialized = 0,
         UseDefault = 1,
         DoNotSet = 3,
-        Fail = 5
+        Fail = 5,
+        Unknown = Uninitialized
     }
 
     public enum IfUpdatingExistingData
@@ -58,7 +63,8 @@ namespace CydeTec.Model.MetaData
         Uninitialized = 0,
         Retain = 1,
         Replace = 2,
-        Append = 3
+        Append = 3,
+        Unknown = Uninitialized
     }
 
     /// <summary>
@@ -69,7 +75,8 @@ namespace CydeTec.Model.MetaData
         Uninitialized = 0,
         Create = 1,
         Ignore = 5,
-        Fail = 10
+        Fail = 10,
+        Unknown = Uninitialized
     }
     
     public enum MappingSourceType
@@ -77,7 +84,8 @@ namespace CydeTec.Model.MetaData
         NotInitialized,
         CalculatedField,
         BasicMetadata,
-        AllBasicMetadata
+        AllBasicMetadata,
+        None = NotInitialized
     }
 
     /// <summary>

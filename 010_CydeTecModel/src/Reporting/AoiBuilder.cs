@@ -48,7 +48,7 @@ namespace CydeTec.Model.Reporting
             // Requires at least one resource id. Duplicate ids fail later, in ToDictionary.
             resourceIds.ArgumentNullOrEmpty(nameof(resourceIds));
 
-            var locations = resourceIds.Select(rid => LocationBuilder.BuildLocation(resourceId: rid));
+            var locations = resourceIds.Select(rid => LocationBuilder.BuildLocation(rid));
 
             return Build(id, name, description, isSnapshot, hasReports, locations);
         }

@@ -40,6 +40,26 @@ namespace CydeTec.Model.Scheduling
         /// Task is not scheduled to be run.
         /// </summary>
         Unscheduled = 50,
+        // The next four numbers are chosen so the ordering comparisons in TaskData hold: every
+        // status below Completed is active, Cancelled and later count as incomplete, RetryDelayed
+        // and later (UserTerminated, LicenseError, Error) count as errors, and Scheduled lies at or
+        // below CompletedWithErrors.
+        /// <summary>
+        /// Task finished successfully.
+        /// </summary>
+        Completed = 60,
+        /// <summary>
+        /// Task finished, but some items failed.
+        /// </summary>
+        CompletedWithErrors = 61,
+        /// <summary>
+        /// Task was cancelled before it finished.
+        /// </summary>
+        Cancelled = 62,
+        /// <summary>
+        /// Task failed and waits to be retried later.
+        /// </summary>
+        RetryDelayed = 100,
         /// <summary>
         /// Task was terminated by user after it was running.
         /// </summary>

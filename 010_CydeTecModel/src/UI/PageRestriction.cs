@@ -11,7 +11,8 @@ namespace CydeTec.Model.UI
   {
     NotInitialized,
     Role,
-    License
+    License,
+    Unknown = NotInitialized
   }
 
   /// <summary>

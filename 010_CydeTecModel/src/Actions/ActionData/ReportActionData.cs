@@ -205,8 +205,10 @@ namespace CydeTec.Model.Actions.ActionData
         /// </summary>
         /// <param name="summarize">if set to <c>true</c> truncate unless full path.</param>
         /// <param name="quote">if set to <c>true</c> quote around folder name.</param>
+        /// <param name="includeServerName">if set to <c>true</c> name the server after the location, as in "'Finance' on fileserver".</param>
+        /// <param name="formatUriForUi">if set to <c>true</c> the full form is shown unescaped (%20 as a space).</param>
         /// <returns></returns>
-        protected string GetSourceLocation(bool summarize = true, bool quote = true)
+        protected string GetSourceLocation(bool summarize = true, bool quote = true, bool includeServerName = false, bool formatUriForUi = false)
         {
             // An AoI source is described by name only, whatever the summarize and quote flags say.
             if (Aoi != null)
@@ -218,8 +220,9 @@ namespace CydeTec.Model.Actions.ActionData
             var uri = Location.Path;
             // Summarised form keeps only the last path segment; the full form uses the local path
             // for file URIs and the absolute URI otherwise.
-            var name = summarize ? GetFolderName(uri.LocalPath) : FormatUriByType(uri);
-            return quote ? string.Format("'{0}'", name) : name;
+            var name = summarize ? GetFolderName(uri.LocalPath) : (formatUriForUi ? Uri.UnescapeDataString(FormatUriByType(uri)) : FormatUriByType(uri));
+            var location = quote ? string.Format("'{0}'", name) : name;
+            return includeServerName && !string.IsNullOrEmpty(uri.Host) ? string.Format("{0} on {1}", location, uri.Host) : location;
         }
 
         protected string FormatUriByType(Uri uri)

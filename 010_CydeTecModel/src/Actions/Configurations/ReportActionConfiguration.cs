@@ -111,7 +111,7 @@ namespace CydeTec.Model.Actions.Configurations
             return string.IsNullOrEmpty(Selections.First().Value);
         }
 
-        public string GetSelectionsDescription(bool truncateList)
+        public string GetSelectionsDescription(bool truncateList = true)
         {
             // When truncating, shows at most ten values sorted by text. With 25 selections this
             // gives "25 selections including a, b, ... ...".

@@ -9,9 +9,9 @@ namespace CydeTec.Model.MetaData.ValueResolvers
     /// <summary>
     /// Returns null for an id that has no field definition, so the mapped name can be null.
     /// </summary>
-    public class FieldNameResolver : ValueResolver<int, string>
+    public class FieldNameResolver : IMemberValueResolver<object, object, int, string>
     {
-        protected override string ResolveCore(int id)
+        public string Resolve(object source, object destination, int id, string destMember, ResolutionContext context)
         {
             var decisionView =
                 ServiceLocator.Current.GetService<IFieldDefinitionProvider>().GetFieldDefinition(id);
@@ -28,9 +28,9 @@ namespace CydeTec.Model.MetaData.ValueResolvers
     /// Fetches all the fields in one provider call. The result has one name per definition
     /// returned, so ids that are not found simply drop out.
     /// </summary>
-    public class FieldNamesResolver : ValueResolver<IEnumerable<int>, IEnumerable<string>>
+    public class FieldNamesResolver : IMemberValueResolver<object, object, IEnumerable<int>, IEnumerable<string>>
     {
-        protected override IEnumerable<string> ResolveCore(IEnumerable<int> ids)
+        public IEnumerable<string> Resolve(object source, object destination, IEnumerable<int> ids, IEnumerable<string> destMember, ResolutionContext context)
         {
             // No optimization with this approach but should be ok as most
             // of the views won't have that many fields

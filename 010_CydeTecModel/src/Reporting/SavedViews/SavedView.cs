@@ -168,7 +168,7 @@ namespace CydeTec.Model.Reporting.SavedViews
             // An id of zero or less means that scope is not used, so the matching member stays
             // null.
             var areaOfInterest = db.AoiId > 0
-                ? AoiBuilder.Build(db.AoiId, db.AoiName, aoiLocations: db.AoiLocations)
+                ? AoiBuilder.Build(db.AoiId, db.AoiName, locations: db.AoiLocations)
                 : null;
 
             var location = db.LocationId > 0

@@ -43,7 +43,7 @@ namespace CydeTec.Model.Services.ConnectorFramework
         /// <param name="name"></param>
         /// <param name="cachePolicy"></param>
         /// <returns></returns>
-        IConnector GetConnector(string name, ConnectorCaching cachePolicy);
+        IConnector GetConnector(string name, ConnectorCaching cachePolicy = ConnectorCaching.UseCache);
 
         /// <summary>
         /// Retrieves a connector instance given the id of the connector.
@@ -59,7 +59,7 @@ namespace CydeTec.Model.Services.ConnectorFramework
         /// <param name="rid"></param>
         /// <param name="cachePolicy"></param>
         /// <returns></returns>
-        IConnector GetConnectorForContainer(int rid, ConnectorCaching cachePolicy);
+        IConnector GetConnectorForContainer(int rid, ConnectorCaching cachePolicy = ConnectorCaching.UseCache);
 
         /// <summary>
         /// Tries to fetch a connector with the given arguments from the cache.
