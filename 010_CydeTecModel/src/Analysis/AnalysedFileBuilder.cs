@@ -1,3 +1,4 @@
+using CydeTec.ConnectorsFramework;
 using CydeTec.Core;
 using CydeTec.Model.MetaData;
 using CydeTec.Model.Reporting;
@@ -51,7 +52,7 @@ namespace CydeTec.Model.Analysis
                 LastAccessedDate = lastAccessedDate,
                 Owner = owner,
                 Connector = connectorName,
-                ResourceType = ResourceType.File,
+                ResourceType = (int)ResourceType.File,
                 MetadataValues = (!string.IsNullOrWhiteSpace(metadataValue) ? 
                     new List<MetadataValue> { new MetadataValue(0, string.Empty, metadataValue, string.Empty, totalMatchCount, distinctMatchCount) } :
                     new List<MetadataValue>()),
@@ -87,7 +88,7 @@ namespace CydeTec.Model.Analysis
                 LastAccessedDate = lastAccessedDate,
                 Owner = owner,
                 Connector = connectorName,
-                ResourceType = ResourceType.File,
+                ResourceType = (int)ResourceType.File,
                 FileFormat = fileFormat,
                 MetadataValues = fileMetadata ?? new List<MetadataValue>(),
                 Themes = themes ?? new List<Theme>(),
@@ -137,7 +138,7 @@ namespace CydeTec.Model.Analysis
                 CreatedDate = createdDate,
                 LastModifiedDate = modifiedDate,
                 LastAccessedDate = lastAccessedDate,
-                ResourceType = ResourceType.File,
+                ResourceType = (int)ResourceType.File,
                 FileFormat = fileFormat,
                 RetrievalStatus = (RetrievalStatus)retrievalStatus,
                 AnalysisStatus = (AnalysisStatus)analysisStatus,
