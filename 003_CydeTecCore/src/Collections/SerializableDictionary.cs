@@ -20,11 +20,6 @@ namespace CydeTec.Core.Collections
         {
         }
 
-        public SerializableDictionary(IDictionary<TKey, TValue> dictionary)
-            : base(dictionary)
-        {
-        }
-
         public XmlSchema GetSchema()
         {
             return null;
