@@ -1,7 +1,9 @@
+using CydeTec.ConnectorsFramework;
 using CydeTec.Core;
 using CydeTec.Model.MetaData;
 using CydeTec.Model.Reporting;
 using CydeTec.Model.Topology;
+using MetadataValue = CydeTec.Model.MetaData.MetadataValue;
 using System;
 using System.Collections.Generic;
 
@@ -50,7 +52,7 @@ namespace CydeTec.Model.Analysis
                 LastAccessedDate = lastAccessedDate,
                 Owner = owner,
                 Connector = connectorName,
-                ResourceType = ResourceType.File,
+                ResourceType = (int)ResourceType.File,
                 MetadataValues = (!string.IsNullOrWhiteSpace(metadataValue) ? 
                     new List<MetadataValue> { new MetadataValue(0, string.Empty, metadataValue, string.Empty, totalMatchCount, distinctMatchCount) } :
                     new List<MetadataValue>()),
@@ -86,7 +88,7 @@ namespace CydeTec.Model.Analysis
                 LastAccessedDate = lastAccessedDate,
                 Owner = owner,
                 Connector = connectorName,
-                ResourceType = ResourceType.File,
+                ResourceType = (int)ResourceType.File,
                 FileFormat = fileFormat,
                 MetadataValues = fileMetadata ?? new List<MetadataValue>(),
                 Themes = themes ?? new List<Theme>(),
@@ -136,7 +138,7 @@ namespace CydeTec.Model.Analysis
                 CreatedDate = createdDate,
                 LastModifiedDate = modifiedDate,
                 LastAccessedDate = lastAccessedDate,
-                ResourceType = ResourceType.File,
+                ResourceType = (int)ResourceType.File,
                 FileFormat = fileFormat,
                 RetrievalStatus = (RetrievalStatus)retrievalStatus,
                 AnalysisStatus = (AnalysisStatus)analysisStatus,
