@@ -101,7 +101,7 @@ namespace CydeTec.IO
             switch (type)
             {
                 case RuleDataType.ENUM:
-                case RuleDataType.Text:
+                case RuleDataType.String:
                 case RuleDataType.URI:
                 case RuleDataType.TagGroup:
                 case RuleDataType.TagSelect:
@@ -117,7 +117,7 @@ namespace CydeTec.IO
                     break;
                 case RuleDataType.Tolerance:
                 // Tolerance columns are written and styled as dates.
-                case RuleDataType.DateTime:
+                case RuleDataType.AnyDate:
                     doc.SetCellValue(rowNumber, columnNumber, (DateTime)cell);
                     break;
                 default:
@@ -136,11 +136,11 @@ namespace CydeTec.IO
                     doc.SetColumnStyle(headerCol, _decimalStyle);
                     break;
                 case RuleDataType.Tolerance:
-                case RuleDataType.DateTime:
+                case RuleDataType.AnyDate:
                     doc.SetColumnStyle(headerCol, _dateStyle);
                     break;
 
-                case RuleDataType.Text:
+                case RuleDataType.String:
                 case RuleDataType.ENUM:
                 case RuleDataType.URI:
                 case RuleDataType.TagGroup:

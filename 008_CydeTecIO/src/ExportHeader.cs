@@ -15,17 +15,17 @@ namespace CydeTec.IO
         /// </summary>
         public static IDictionary<string, RuleDataType> ProcessErrorLog => new Dictionary<string, RuleDataType>
         {
-            { "Full Path", RuleDataType.Text},
-            { "Error", RuleDataType.Text},
-            { "Date", RuleDataType.DateTime},
+            { "Full Path", RuleDataType.String},
+            { "Error", RuleDataType.String},
+            { "Date", RuleDataType.AnyDate},
         };
 
         public static IDictionary<string, RuleDataType> MetadataImport => new Dictionary<string, RuleDataType>
         {
-            { "OriginalFile", RuleDataType.Text},
-            { "Metadata", RuleDataType.Text},
-            { "Username", RuleDataType.Text},
-            { "Timestamp", RuleDataType.DateTime},
+            { "OriginalFile", RuleDataType.String},
+            { "Metadata", RuleDataType.String},
+            { "Username", RuleDataType.String},
+            { "Timestamp", RuleDataType.AnyDate},
         };
 
         /// <summary>
@@ -34,8 +34,8 @@ namespace CydeTec.IO
         /// </summary>
         public static IDictionary<string, RuleDataType> ReportContainer => new Dictionary<string, RuleDataType>
         {
-            { "Parent Path", RuleDataType.Text},
-            { "Folder Name", RuleDataType.Text},
+            { "Parent Path", RuleDataType.String},
+            { "Folder Name", RuleDataType.String},
             { "Matched Files", RuleDataType.Integer},
             { "Total Files", RuleDataType.Integer},
             { "Matched Size", RuleDataType.Integer},
@@ -46,15 +46,15 @@ namespace CydeTec.IO
 
         public static IDictionary<string, RuleDataType> ActionAuditLog => new Dictionary<string, RuleDataType>
         {
-            { "Operation", RuleDataType.Text},
-            { "OriginalFile", RuleDataType.Text},
-            { "CreatedFile", RuleDataType.Text},
-            { "RetainedMasterFile", RuleDataType.Text},
-            { "OriginalAction", RuleDataType.Text},
-            { "ShortcutFile", RuleDataType.Text},
-            { "Metadata", RuleDataType.Text},
-            { "Username", RuleDataType.Text},
-            { "Timestamp", RuleDataType.DateTime},
+            { "Operation", RuleDataType.String},
+            { "OriginalFile", RuleDataType.String},
+            { "CreatedFile", RuleDataType.String},
+            { "RetainedMasterFile", RuleDataType.String},
+            { "OriginalAction", RuleDataType.String},
+            { "ShortcutFile", RuleDataType.String},
+            { "Metadata", RuleDataType.String},
+            { "Username", RuleDataType.String},
+            { "Timestamp", RuleDataType.AnyDate},
         };
         /// <summary>
         /// Must match the three fields CsvCleanseContainerDataAuditLogExporter writes per row:
@@ -62,9 +62,9 @@ namespace CydeTec.IO
         /// </summary>
         public static IDictionary<string, RuleDataType> CleanseContainerDataAuditLog => new Dictionary<string, RuleDataType>
         {
-            { "Cleansed Path", RuleDataType.Text},
-            { "Username", RuleDataType.Text},
-            { "Timestamp", RuleDataType.DateTime},
+            { "Cleansed Path", RuleDataType.String},
+            { "Username", RuleDataType.String},
+            { "Timestamp", RuleDataType.AnyDate},
         };
     }
 }

@@ -68,7 +68,7 @@ namespace CydeTec.IO.Actions
             var sb = new StringBuilder();
             // The description is escaped and then written as a comment line, so commas in it do
             // not create extra columns.
-            sb.AppendLine(FormatComment(Escape(workItem.GetFullDescription(TaskType.Unknown))));
+            sb.AppendLine(FormatComment(Escape(workItem.GetFullDescription(TaskType.Uninitialized))));
             // Header keys are joined unescaped, so they must not contain commas.
             sb.AppendLine(string.Join(",", ExportHeader.ActionAuditLog.Keys));
             return sb.ToString();

@@ -299,7 +299,7 @@ namespace CydeTec.IO.Metadata
                     if (original.FieldType == OldFirstValueType)
                     {
                         field.Type = "Best matching rule";
-                        field.MatchStrategy = FieldMatchingMode.FirstMatching.ToString();
+                        field.MatchStrategy = FieldMatchingMode.FirstValues.ToString();
                         field.MaxValues = 1;
                     }
                     else if (original.FieldType == OldFirstMatchingRuleType)

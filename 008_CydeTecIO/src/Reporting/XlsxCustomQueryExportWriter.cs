@@ -27,7 +27,7 @@ namespace CydeTec.IO.Reporting
 
             foreach (var header in results.First())
             {
-                Headers.Add(header, RuleDataType.Text);
+                Headers.Add(header, RuleDataType.String);
             }
 
             // The header row is skipped so it is not written again as data.

@@ -153,7 +153,7 @@ namespace CydeTec.IO.Reporting
         private void SetHeaders(ActionColumnFilter columnFilter)
         {
             // "Full Path" is always the first column, to match the first cell in GetCells.
-            Headers.Add("Full Path", CydeTec.Model.MetaData.RuleDataType.Text);
+            Headers.Add("Full Path", CydeTec.Model.MetaData.RuleDataType.String);
 
             foreach (var kvp in columnFilter.GetColumnNames())
             {

@@ -35,6 +35,7 @@ namespace CydeTec.Model.Configuration
         IndexTemplateAnalysisOption = 8,
         IndexTemplateAnalysisTypeOption = 9,
         ReportingDatabase = 10,
-        ReportingActions = 11
+        ReportingActions = 11,
+        Management = 12
     }
 }

@@ -174,6 +174,20 @@ namespace CydeTec.Model.MetaData
         /// </summary>
         [Description("National Identifier")]
         NationalIdentifier = 1 << 8,
+
+        /// <summary>
+        /// Column types of exported tables only (read by the IO exports); extraction rules do not
+        /// use them.
+        /// </summary>
+        ENUM = 1 << 9,
+
+        URI = 1 << 10,
+
+        TagGroup = 1 << 11,
+
+        TagSelect = 1 << 12,
+
+        Tolerance = 1 << 13,
     }
 
     public enum ExtractionRulePropertyGroupType

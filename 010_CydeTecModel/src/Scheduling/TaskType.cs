@@ -88,6 +88,23 @@ namespace CydeTec.Model.Scheduling
         /// Takes the next value after ManagementReportingDatabase. Appending keeps the earlier
         /// values unchanged, because 3 is skipped only before NetworkDiscovery.
         /// </summary>
-        VerifyIndex
+        VerifyIndex,
+
+        /// <summary>
+        /// Action tasks whose audit logs the action exporters write; appended so that the earlier
+        /// values stay unchanged.
+        /// </summary>
+        ActionPreview,
+        ActionTransformation,
+        ActionClassification,
+        /// <summary>
+        /// Cleanses container data and keeps an audit log of it.
+        /// </summary>
+        CleanseContainerDataAudit,
+        /// <summary>
+        /// Container and reporting work, named when describing work items in exported logs.
+        /// </summary>
+        Container,
+        Reporting
     }
 }

@@ -28,9 +28,9 @@ namespace CydeTec.Model.MetaData.ValueResolvers
     /// Fetches all the fields in one provider call. The result has one name per definition
     /// returned, so ids that are not found simply drop out.
     /// </summary>
-    public class FieldNamesResolver : IMemberValueResolver<object, object, IEnumerable<int>, IEnumerable<string>>
+    public class FieldNamesResolver : IMemberValueResolver<object, object, IEnumerable<int>, List<string>>
     {
-        public IEnumerable<string> Resolve(object source, object destination, IEnumerable<int> ids, IEnumerable<string> destMember, ResolutionContext context)
+        public List<string> Resolve(object source, object destination, IEnumerable<int> ids, List<string> destMember, ResolutionContext context)
         {
             // No optimization with this approach but should be ok as most
             // of the views won't have that many fields
