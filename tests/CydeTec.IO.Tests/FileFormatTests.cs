@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using CydeTec.Core;
+using CydeTec.IO.FileFormat;
+using CydeTec.IO.FilteredStreams;
+using Xunit;
+
+namespace CydeTec.IO.Tests
+{
+    public class FileFormatTests
+    {
+        public static TheoryData<string, FileFormatClass> Samples => new TheoryData<string, FileFormatClass>
+        {
+            { "docx", FileFormatClass.OfficeXml },
+            { "compound", FileFormatClass.Office2003 },
+            { "zip", FileFormatClass.Unknown },
+            { "corrupt compound", FileFormatClass.Unknown },
+            { "text", FileFormatClass.Unknown },
+            { "empty", FileFormatClass.Unknown }
+        };
+
+        private static Stream Sample(string name)
+        {
+            switch (name)
+            {
+                case "docx": return TestFiles.Docx();
+                case "compound": return TestFiles.CompoundFile();
+                case "zip": return TestFiles.Zip("notes.txt", "hello");
+                // The compound file signature followed by a header that is not one.
+                case "corrupt compound": return new MemoryStream(new byte[] { 0xd0, 0xcf, 0x11, 0xe0, 0xa1, 0xb1, 0x1a, 0xe1 }.Concat(Enumerable.Repeat((byte)0xff, 1024)).ToArray());
+                case "text": return new MemoryStream(Encoding.ASCII.GetBytes("just some text"));
+                default: return new MemoryStream();
+            }
+        }
+
+        [Theory]
+        [MemberData(nameof(Samples))]
+        public void SnifferTellsTheFormatClass(string sample, FileFormatClass expected)
+        {
+            Assert.Equal(expected, FileFormatSniffer.SniffFileFormat(Sample(sample)));
+        }
+
+        [Fact]
+        public void DocxFiltersToItsOfficePartsWithoutRelationships()
+        {
+            Assert.Equal("<doc>HELLO</doc><s/>", ReadAll(FilteredStreamFactory.CreateFilteredStream(TestFiles.Docx(), FileFormatClass.OfficeXml)));
+        }
+
+        [Fact]
+        public void CompoundFileFiltersToItsStreamsWithoutPropertiesAndDataStore()
+        {
+            Assert.Equal("OLEWD-BODY", ReadAll(FilteredStreamFactory.CreateFilteredStream(TestFiles.CompoundFile(), FileFormatClass.Office2003)));
+        }
+
+        [Fact]
+        public void EmailFiltersToDateSenderSubjectAndBody()
+        {
+            var filtered = FilteredStreamFactory.CreateFilteredStream(TestFiles.Eml(), FileFormatClass.Email, true, TestFiles.MimeFileId);
+
+            Assert.Equal("2021-06-01T10:00:00.0000000Z" + "alice@example.com" + "quarterly report" + "HelloBob", ReadAll(filtered));
+        }
+
+        [Fact]
+        public void UnknownFormatHasNoFilteredStream()
+        {
+            var error = Assert.Throws<ANException>(() => FilteredStreamFactory.CreateFilteredStream(new MemoryStream(), FileFormatClass.Unknown));
+            Assert.Equal("No filtered stream implementation for format class Unknown", error.Message);
+        }
+
+        private static string ReadAll(Stream filtered)
+        {
+            using (filtered)
+            using (var reader = new StreamReader(filtered, Encoding.ASCII))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+    }
+}
