@@ -245,8 +245,8 @@ namespace CydeTec.Model.Licensing
         /// <returns></returns>
         public LicenseSummary Build()
         {
-            // A machine key equal to the local host hash is rejected.
-            _machineKey.ArgumentNull("machineKey");
+            // The machine key defaults to empty, so a missing, empty or local host key is rejected.
+            _machineKey.ArgumentNullOrEmpty("machineKey");
             _machineKey.ArgumentUnacceptable(HostNameHasher.LocalHash, "machineKey");
             _coreFeaturePack.ArgumentNull("coreFeaturePack");
             _licensee.ArgumentNull("licensee");
