@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CydeTec.Model.Actions;
+using CydeTec.Model.Actions.ActionData;
 using CydeTec.Model.Actions.Configurations;
 using CydeTec.Model.Data.DbModel;
 using CydeTec.Model.MetaData;
+using AoiBuilder = CydeTec.Model.Reporting.AoiBuilder;
 using CydeTec.Model.Reporting.SavedViews;
 using CydeTec.Model.Topology;
 using Xunit;
@@ -155,6 +157,35 @@ namespace CydeTec.Model.Tests
             Assert.Equal("B578D409", Hex(configurationHash.Hash));
             Assert.Equal("+aoi:4|7+" + ContainersSignature, viewHash.Signature);
             Assert.Equal("0A6BB21C", Hex(viewHash.Hash));
+        }
+
+        [Theory]
+        [InlineData(false, null, "54075BEC")]
+        [InlineData(false, new[] { 1, 2 }, "27E97B0D")]
+        [InlineData(false, new int[0], "A374CC26")]
+        [InlineData(true, null, "ADD61843")]
+        public void ReportFileListHash_AddsScopeAndSelectionsToConfigurationSignature(bool onAoi, int[] selectionFilters, string expected)
+        {
+            var configuration = SavedView.Create(NewDbView(5)).Configuration;
+            var actionData = (IReportActionDataAdapter)new DeleteActionDataFactory().Create(new DbActionData
+            {
+                Id = 1,
+                ConfigurationId = 2,
+                ConfigurationName = "Delete old files",
+                ActionType = ActionType.Delete,
+                Username = "alice",
+                SourceLocation = onAoi ? null : LocationBuilder.BuildLocation(8),
+                Aoi = onAoi ? AoiBuilder.Build(6, "Finance", locations: new[] { LocationBuilder.BuildLocation(7), LocationBuilder.BuildLocation(4) }) : null,
+                SavedViewConfiguration = configuration,
+                Selections = new Dictionary<int, string> { { 3, "a" }, { 7, "b" } },
+                QuarantineFiles = QuarantineFiles.None
+            });
+
+            var hash = SavedViewCacheHasher.GetReportFileListHash(actionData, selectionFilters);
+
+            // CRC32 of ContainersSignature + "+Aoi:0+Location:8+Selections:" and the action's
+            // selections (3,7), the given ids (1,2) or none; on an AOI "+Aoi:4|7+Location:0+...".
+            Assert.Equal(expected, Hex(hash));
         }
 
         [Theory]
