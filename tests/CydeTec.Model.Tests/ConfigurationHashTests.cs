@@ -143,6 +143,9 @@ namespace CydeTec.Model.Tests
             Assert.Throws<ArgumentException>("configuration", () => hasher.CalculateHash(null));
             Assert.Throws<ArgumentException>("configuration", () => hasher.CalculateHash(new DuplicationCleanserActionConfiguration()));
             Assert.Throws<ArgumentException>("actionType", () => NewProvider().Get(ActionType.FileList));
+            // Duplication cleanser types go to their own hasher, which refuses report configurations.
+            Assert.Throws<ArgumentException>("configuration",
+                () => NewProvider().Get(ActionType.DeleteDuplicate).CalculateHash(new DeleteReportActionConfiguration()));
         }
 
         [Fact]
