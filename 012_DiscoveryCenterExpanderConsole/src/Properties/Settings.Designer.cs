@@ -18,8 +18,6 @@ namespace DiscoveryCenterExpander.Console.Properties {
 namespace DiscoveryCenterExpander.Console.Properties {
     
     
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.5.0.0")]
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
