@@ -7,18 +7,14 @@ namespace Independentsoft.Msg
 {
     public class Message
     {
-        public string MessageClass { get; set; }
         public string Subject { get; set; }
-        public string SenderName { get; set; }
-        public string SenderEmailAddress { get; set; }
-        public string DisplayTo { get; set; }
-        public string DisplayCc { get; set; }
-        public string InternetMessageId { get; set; }
-        public DateTime? MessageDeliveryTime { get; set; }
-        public DateTime? ClientSubmitTime { get; set; }
-        public DateTime? LastModificationTime { get; set; }
-        public string Body { get; set; }
-        public string BodyHtmlText { get; set; }
+        internal string SenderName { get; set; }
+        internal string SenderEmailAddress { get; set; }
+        internal string InternetMessageId { get; set; }
+        internal DateTime? MessageDeliveryTime { get; set; }
+        internal DateTime? ClientSubmitTime { get; set; }
+        internal string Body { get; set; }
+        internal string BodyHtmlText { get; set; }
 
         /// <summary>
         /// Writes the message to the stream as an Outlook MSG file.
@@ -68,11 +64,6 @@ namespace Independentsoft.Msg
         internal MimeMessage(MimeKit.MimeMessage message)
         {
             _message = message;
-        }
-
-        public string Subject
-        {
-            get { return _message.Subject; }
         }
 
         public void Save(Stream stream)

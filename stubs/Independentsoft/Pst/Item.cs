@@ -17,7 +17,6 @@ namespace Independentsoft.Pst
             var error = IntPtr.Zero;
             LibPff.Check(LibPff.libpff_item_get_identifier(handle, out id, ref error), error, "Unable to read the item id");
             Id = id;
-            MessageClass = LibPff.GetString(handle, LibPff.MessageClass);
             Subject = LibPff.GetString(handle, LibPff.Subject);
             NormalizedSubject = LibPff.GetString(handle, LibPff.NormalizedSubject) ?? Subject;
             _deliveryTime = LibPff.GetTime(handle, LibPff.DeliveryTime);
@@ -51,8 +50,6 @@ namespace Independentsoft.Pst
         /// The item's node id.
         /// </summary>
         public long Id { get; private set; }
-
-        public string MessageClass { get; private set; }
 
         public string Subject { get; private set; }
 
@@ -91,16 +88,12 @@ namespace Independentsoft.Pst
         {
             var message = new Independentsoft.Msg.Message
             {
-                MessageClass = MessageClass,
                 Subject = Subject,
                 SenderName = LibPff.GetString(_handle, LibPff.SenderName),
                 SenderEmailAddress = LibPff.GetString(_handle, LibPff.SenderEmailAddress),
-                DisplayTo = LibPff.GetString(_handle, LibPff.DisplayTo),
-                DisplayCc = LibPff.GetString(_handle, LibPff.DisplayCc),
                 InternetMessageId = LibPff.GetString(_handle, LibPff.InternetMessageId),
                 MessageDeliveryTime = _deliveryTime,
                 ClientSubmitTime = LibPff.GetTime(_handle, LibPff.ClientSubmitTime),
-                LastModificationTime = _lastModificationTime,
                 Body = ReadBody(LibPff.libpff_message_get_plain_text_body_size, LibPff.libpff_message_get_plain_text_body),
                 BodyHtmlText = ReadBody(LibPff.libpff_message_get_html_body_size, LibPff.libpff_message_get_html_body)
             };

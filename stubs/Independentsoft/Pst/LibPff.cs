@@ -17,8 +17,6 @@ namespace Independentsoft.Pst
         internal const uint NormalizedSubject = 0x0e1d;
         internal const uint SenderName = 0x0c1a;
         internal const uint SenderEmailAddress = 0x0c1f;
-        internal const uint DisplayTo = 0x0e04;
-        internal const uint DisplayCc = 0x0e03;
         internal const uint InternetMessageId = 0x1035;
         internal const uint DeliveryTime = 0x0e06;
         internal const uint ClientSubmitTime = 0x0039;
