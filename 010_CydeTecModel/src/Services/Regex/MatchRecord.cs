@@ -145,8 +145,8 @@ namespace CydeTec.Model.Services.Regex
                     var valuesEnd = record.Location + record.ExtractedValue.Length;
                     // Example: a record at 10 with length 5 ends at 15. With this match at 20, the
                     // gap is 5, which passes when beforeProximity is 5 or more. An end equal to
-                    // Location (a gap of 0) is rejected.
-                    validBeforeProximity = valuesEnd < Location && Location - valuesEnd <= beforeProximity;
+                    // Location (a gap of 0) is accepted, as on the after side.
+                    validBeforeProximity = valuesEnd <= Location && Location - valuesEnd <= beforeProximity;
                 }
 
                 if (afterProximity > 0 && record.Location > Location)
