@@ -105,9 +105,9 @@ namespace CydeTec.Model
                 .ForMember(m => m.Keywords, opt => opt.Ignore())
                 .AfterMap((dto, m) =>
                     {
-                        // Keywords take precedence; KeywordArgs is only used when Keywords is
-                        // null, not when it is empty.
-                        if (dto.Keywords != null)
+                        // Keywords take precedence; KeywordArgs is used when Keywords is null or
+                        // empty, as MetaDataBuilder's check allows.
+                        if (dto.Keywords != null && dto.Keywords.Any())
                         {
                             // Select is lazy, so each Keyword is mapped only when m.Keywords is
                             // enumerated, and again on every enumeration.

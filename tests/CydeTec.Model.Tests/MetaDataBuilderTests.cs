@@ -76,6 +76,21 @@ namespace CydeTec.Model.Tests
         }
 
         [Fact]
+        public void KeywordArgumentsAreUsedWhenTheKeywordListIsEmpty()
+        {
+            var rule = (KeywordRule)MetaDataBuilder.BuildExtractionRule(new ExtractionRuleDto
+            {
+                Name = "Topics",
+                Type = MetaDataBuilder.KeywordClass,
+                DataType = RuleDataType.String,
+                Keywords = new KeywordDto[0],
+                KeywordArgs = "[{\"Term\":\"invoice\"}]"
+            });
+
+            Assert.Equal("invoice", rule.Keywords.Single().Term);
+        }
+
+        [Fact]
         public void PropertyRuleNamesAKnownOrCustomProperty()
         {
             var known = (PropertyRule)MetaDataBuilder.BuildExtractionRule(new ExtractionRuleDto
