@@ -148,6 +148,13 @@ namespace CydeTec.Model.Tests
             Assert.True(rule.CaseSensitive);
             Assert.False(rule.IsContentRule());
             Assert.Equal(RuleDataType.String, MetaDataBuilder.BuildExtractionRule(new DbExtractionRule { Name = "V", ClassName = MetaDataBuilder.SingleValueClass }).DataType);
+            var keywords = (KeywordRule)MetaDataBuilder.BuildExtractionRule(new DbExtractionRule
+            {
+                Id = 4, Name = "Topics", ClassName = MetaDataBuilder.KeywordClass, DataType = RuleDataType.String,
+                Args = "[{\"Term\":\" tax  return\",\"CaseSensitive\":true}]", LastChanged = stored.LastChanged
+            });
+            Assert.Equal("tax return", keywords.Keywords.Single().Term);
+            Assert.Contains("(?-i)tax", keywords.Expression);
             stored.LastChanged = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Local);
             Assert.Throws<ArgumentException>(() => MetaDataBuilder.BuildExtractionRule(stored));
         }
