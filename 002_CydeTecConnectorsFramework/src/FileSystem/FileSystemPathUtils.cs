@@ -22,7 +22,9 @@ namespace CydeTec.ConnectorsFramework.FileSystem
 
         public Uri NormalizePath(string path)
         {
-            return new Uri(Path.GetFullPath(ToLocalPath(path)));
+            var fullPath = Path.GetFullPath(ToLocalPath(path));
+            // The Unix root "/" alone is not read as a file URI, so it is given as one.
+            return fullPath == "/" ? new Uri(Uri.UriSchemeFile + ":///") : new Uri(fullPath);
         }
 
         public IResourceType GetResourceType(string path)
