@@ -69,6 +69,7 @@ namespace CydeTec.Model.Tests
             Assert.Equal(new[] { 5, 2 }, fields.Select(f => f.TotalFileCount));
             Assert.Equal(new[] { 3, 0 }, fields.Select(f => f.MatchingFileCount));
             Assert.Equal(3, first.CalculatedFieldStatistics.Single().TotalFileCount);
+            Assert.True(ContainerStatisticsBuilder.BuildAoiStatistics(new[] { 1 }, new ContainerStatistics[0]).IsSkimmed);
         }
 
         [Theory]
@@ -81,7 +82,6 @@ namespace CydeTec.Model.Tests
         public void ContainerIsSkimmedUntilRetrievalCompletes(RetrievalStatus status, bool skimmed)
         {
             Assert.Equal(skimmed, ContainerStatisticsBuilder.Build(new[] { 1 }, retrievalStatus: status).IsSkimmed);
-            Assert.True(ContainerStatisticsBuilder.BuildAoiStatistics(new[] { 1 }, new ContainerStatistics[0]).IsSkimmed);
         }
 
         [Fact]
