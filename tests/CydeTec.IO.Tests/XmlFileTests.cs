@@ -71,15 +71,13 @@ namespace CydeTec.IO.Tests
                 "</SerializableIndexTemplate></Configurations></IndexConfigurationsExport>"));
         }
 
+        /// <summary>
+        /// The Options element content the writer gives for one option.
+        /// </summary>
         private static string Option(string key, string value)
         {
-            return new XmlIndexTemplateWriter().Write(new[] { new IndexTemplate { Name = "T", AnalysisTypes = new AnalysisType[0], MetadataFieldIds = new int[0], ExtensionsForAnalysis = new FileExtension[0], Options = new[] { SystemSettingBuilder.BuildSetting(key, value) } } }) is MemoryStream s
-                ? OptionsElement(Encoding.UTF8.GetString(s.ToArray()))
-                : null;
-        }
-
-        private static string OptionsElement(string xml)
-        {
+            var template = new IndexTemplate { Name = "T", AnalysisTypes = new AnalysisType[0], MetadataFieldIds = new int[0], ExtensionsForAnalysis = new FileExtension[0], Options = new[] { SystemSettingBuilder.BuildSetting(key, value) } };
+            var xml = new StreamReader(new XmlIndexTemplateWriter().Write(new[] { template })).ReadToEnd();
             var start = xml.IndexOf("<Options>", StringComparison.Ordinal) + "<Options>".Length;
             return xml.Substring(start, xml.IndexOf("</Options>", StringComparison.Ordinal) - start);
         }
