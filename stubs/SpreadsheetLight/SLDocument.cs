@@ -257,7 +257,9 @@ namespace SpreadsheetLight
                 new Fonts(new Font()) { Count = 1 },
                 new Fills(new Fill(new PatternFill { PatternType = PatternValues.None }), new Fill(new PatternFill { PatternType = PatternValues.Gray125 })) { Count = 2 },
                 new Borders(new Border()) { Count = 1 },
-                cellFormats);
+                new CellStyleFormats(new CellFormat { NumberFormatId = 0, FontId = 0, FillId = 0, BorderId = 0 }) { Count = 1 },
+                cellFormats,
+                new CellStyles(new CellStyle { Name = "Normal", FormatId = 0, BuiltinId = 0 }) { Count = 1 });
         }
 
         private static string GetFormatCode(Stylesheet stylesheet, UInt32Value styleIndex)
