@@ -208,8 +208,8 @@ namespace CydeTec.Core.StringUtils
             if (IdentifyUtf8EncodedUri.IsMatch(uriString))
             {
                 //encoding check - we have utf8 encoded characters in the (browsers) encoded Uri 
-                // decode, which also flips the '+' signs back to ' ' characters.
-                uriString = System.Web.HttpUtility.UrlDecode(uriString, System.Text.Encoding.UTF8);
+                // decode; an absolute Uri carries spaces as %20, so a '+' stays a '+'.
+                uriString = Uri.UnescapeDataString(uriString);
             }
             // Apostrophes are re-escaped after decoding, so the result still never contains a raw
             // quote.

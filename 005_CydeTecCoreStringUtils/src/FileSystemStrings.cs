@@ -49,8 +49,7 @@ namespace CydeTec.Core.StringUtils
                 temp += 4;
 
             lastBoundary = Math.Max(lastBoundary, temp);
-            // A separator at index 0 is ignored, so "/x.txt" keeps its slash and yields "/x".
-            if (lastBoundary > 0)
+            if (lastBoundary >= 0)
             {
                 fileNamePlusExtn = path.Substring(lastBoundary + 1);
             }
@@ -75,7 +74,7 @@ namespace CydeTec.Core.StringUtils
             // With hasTemp, text after the last '#' is taken as the file name.
             int temp = hasTemp ? path.LastIndexOf('#') : -1;
             lastBoundary = Math.Max(lastBoundary, temp);
-            if (lastBoundary > 0)
+            if (lastBoundary >= 0)
             {
                 fileNamePlusExtn = path.Substring(lastBoundary + 1);
             }
@@ -143,7 +142,7 @@ namespace CydeTec.Core.StringUtils
                 // Each prefix stops before a separator. For "C:\a\b" this yields "C:", "C:\a",
                 // then "C:\a\b" from the final pass.
                 yield return normalisedPath.Substring(0, sepIdx++);
-            } while (sepIdx < normalisedPath.Length - 1);
+            } while (sepIdx < normalisedPath.Length);
         }
 
         /// <summary>Returns all the parents of a given path. <see cref="GetParentsAndSelf"/> for an inclusive version.</summary>

@@ -104,15 +104,15 @@ namespace ArchiveBurster.Tests
         [Fact]
         public void PstIsExpandedToMsgFiles()
         {
-            Run(WriteSample("sample.pst"), _output, "msg");
+            Run(WriteSample("SAMPLE.PST"), _output, "msg");
 
             Assert.Equal(new[]
             {
-                "sample.pst/Inbox/(20240131) Hello_ World_ (8B24F363).msg",
-                "sample.pst/Inbox/(20240131) Hello_ World_ (FBB68535).msg",
-                "sample.pst/Inbox/Projects_ 2024/(20240201) No Subject (374DAF87).msg"
+                "SAMPLE.PST/Inbox/(20240131) Hello_ World_ (8B24F363).msg",
+                "SAMPLE.PST/Inbox/(20240131) Hello_ World_ (FBB68535).msg",
+                "SAMPLE.PST/Inbox/Projects_ 2024/(20240201) No Subject (374DAF87).msg"
             }, Files("msg"));
-            using (var message = new MsgReader.Outlook.Storage.Message(Path.Combine(_output, "sample.pst", "Inbox", "(20240131) Hello_ World_ (FBB68535).msg")))
+            using (var message = new MsgReader.Outlook.Storage.Message(Path.Combine(_output, "SAMPLE.PST", "Inbox", "(20240131) Hello_ World_ (FBB68535).msg")))
             {
                 Assert.Equal("Hello: World?", message.Subject);
                 Assert.Equal("First greeting", message.BodyText.Trim());
@@ -122,7 +122,7 @@ namespace ArchiveBurster.Tests
         [Fact]
         public void CsvListExpandsEachPstAndCountsTheMissingOne()
         {
-            var list = Path.Combine(_source, "archives.csv");
+            var list = Path.Combine(_source, "ARCHIVES.CSV");
             var missing = Path.Combine(_source, "missing.pst");
             File.WriteAllText(list, "Path\n" + WriteSample("first.pst") + "\n" + missing + "\n");
 

@@ -36,9 +36,11 @@ namespace CydeTec.Core.StringUtils.Tests
         [InlineData("/x/archive.tar.gz", "archive.tar")]
         [InlineData("/x/a.zip#", "a")]
         [InlineData("noext", "noext")]
+        [InlineData("/x.txt", "x")]
         public void FileNameWithoutExtensionLooksInsideZips(string path, string expected)
         {
             Assert.Equal(expected, FileSystemStrings.ANGetFileNameWithoutExtension(path));
+            Assert.Equal(expected, FileSystemStrings.ANGetFileNameWithoutExtension(path.TrimEnd('#'), true));
         }
 
         [Theory]
@@ -64,6 +66,7 @@ namespace CydeTec.Core.StringUtils.Tests
         {
             Assert.Equal(new[] { "http://h", "http://h/a", "http://h/a/b" }, FileSystemStrings.GetAncestors("http://h/a/b/c"));
             Assert.Equal(new[] { "http://h:8080/", "http://h:8080/a/", "http://h:8080/a/b/" }, FileSystemStrings.GetAncestors(new Uri("http://h:8080/a/b/c")));
+            Assert.Equal(new[] { "a", "a/b", "a/b/c" }, FileSystemStrings.GetAncestorsAndSelf("a/b/c"));
         }
 
         [Theory]
@@ -105,6 +108,7 @@ namespace CydeTec.Core.StringUtils.Tests
         public void UncPathOfAFileAddressIsDecoded()
         {
             Assert.Equal(@"\\srv\share\a b.txt", new Uri("file://srv/share/a%20b.txt").ANUncPath());
+            Assert.Equal(@"\\srv\share\C++ café.txt", new Uri("file://srv/share/C++ café.txt").ANUncPath());
         }
     }
 }

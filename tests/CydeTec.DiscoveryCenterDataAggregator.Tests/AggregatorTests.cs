@@ -54,7 +54,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Tests
 
             Assert.Contains($"Executing query 'Names' on {_server.Instance}:HrDb...", output);
             Assert.Equal(4, Directory.GetFiles(Path.Combine(_work, "Output")).Length);
-            Assert.Equal("Name,Value\nplain\n\"x,y\",\"say \"\"hi\"\"\"\n", ReadOutput($"{_server.Instance}-SalesDb-Names "));
+            Assert.Equal("Name,Value\nplain,\n\"x,y\",\"say \"\"hi\"\"\"\n", ReadOutput($"{_server.Instance}-SalesDb-Names "));
             Assert.Equal("Name,Value\nstaff,42\n", ReadOutput($"{_server.Instance}-HrDb-Names "));
             Assert.Equal("Total\n3\n", ReadOutput($"{_server.Instance}-SalesDb-Count "));
             Assert.Equal("Total\n2\n", ReadOutput($"{_server.Instance}-HrDb-Count "));
@@ -73,14 +73,14 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Tests
             Assert.Single(Directory.GetFiles(Path.Combine(_work, "Output")));
             Assert.Equal(
                 "SQL Instance,Database,Name,Value\n" +
-                $"{_server.Instance},SalesDb,plain\n" +
+                $"{_server.Instance},SalesDb,plain,\n" +
                 $"{_server.Instance},SalesDb,\"x,y\",\"say \"\"hi\"\"\"\n" +
                 $"{_server.Instance},HrDb,staff,42\n",
                 ReadOutput("Names "));
         }
 
         [Theory]
-        [InlineData("HrDb", "wrong", NamesQuery, "Login failed for user 'sa'.", "Name,Value\nplain\n")]
+        [InlineData("HrDb", "wrong", NamesQuery, "Login failed for user 'sa'.", "Name,Value\nplain,\n")]
         [InlineData("HrDb", "Secret1", TypeTableQuery, "no such table: StringTable", "Total\n0\n")]
         public void FailureOnOneDatabaseGivesAnErrorRowAndTheOthersStillRun(string database, string password, string query, string message, string salesOutput)
         {

@@ -31,7 +31,7 @@ namespace CydeTec.EmailWrapper.Tests
         {
             using (var wrapper = new EmailMessageWrapper(TestMessages.Msg(), TestMessages.OutlookFileId))
             {
-                Assert.Equal("alice@example.com", wrapper.Sender);
+                Assert.Equal("Alice@Example.com", wrapper.Sender);
                 Assert.Equal(new[] { "bob@example.com", "carol@example.com" }, wrapper.To);
                 Assert.Equal(new[] { "dave@example.com" }, wrapper.Cc);
                 Assert.Empty(wrapper.Bcc);

@@ -41,7 +41,7 @@ namespace CydeTec.EmailWrapper.Tests
         public static MemoryStream Msg()
         {
             var output = new MemoryStream();
-            using (var email = new Email(new Sender("alice@example.com", "Alice"), "Quarterly report"))
+            using (var email = new Email(new Sender("Alice@Example.com", "Alice"), "Quarterly report"))
             {
                 email.Recipients.AddTo("bob@example.com", "Bob");
                 email.Recipients.AddTo("carol@example.com", "Carol");

@@ -160,10 +160,10 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
                 bool isFirstRow = true;
                 foreach (IEnumerable<string> set in results)
                 {
-                    // Each cell is escaped and followed by a comma, and the trailing comma is then
-                    // trimmed. For example, a and b,c give a,"b,c".
+                    // Each cell is escaped and followed by a comma, and the comma after the last cell
+                    // is then removed. For example, a and b,c give a,"b,c"; a and an empty cell give a,.
                     string thisLine = set.Aggregate(string.Empty, (current, column) => current + EscapeCsvValue(column) + ",");
-                    thisLine = thisLine.TrimEnd(',');
+                    thisLine = thisLine.Remove(thisLine.Length - 1);
 
                     // Manually add header
                     if (string.IsNullOrEmpty(_aggregatedOutput))
@@ -205,10 +205,10 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
 
                         if (_outputToConsole)
                         {
-                            Console.WriteLine(thisLine.TrimEnd(','));
+                            Console.WriteLine(thisLine.Remove(thisLine.Length - 1));
                         }
 
-                        file.WriteLine(thisLine.TrimEnd(','));
+                        file.WriteLine(thisLine.Remove(thisLine.Length - 1));
                     }
                 }
             }

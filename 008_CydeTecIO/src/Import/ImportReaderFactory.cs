@@ -17,8 +17,8 @@ namespace CydeTec.IO.Import
         public IImportReader GetReaderForImportFile(string importFile)
         {
             var fileInfo = new FileInfo(importFile);
-            // The extension match is case-sensitive, so a file ending in ".CSV" is rejected.
-            switch (fileInfo.Extension)
+            // The extension match ignores case, so a file ending in ".CSV" is read as well.
+            switch (fileInfo.Extension.ToLowerInvariant())
             {
                 case ".csv":
                     // Both readers are given true, so the first row is always treated as headers.

@@ -49,14 +49,14 @@ namespace ArchiveBurster.Core.Model
         }
 
         /// <summary>
-        /// The extension check is case-sensitive, so ".PST" or ".CSV" is reported as unsupported.
+        /// The extension check ignores case, so ".PST" or ".CSV" is taken as well.
         /// The log target is moved into the destination folder before anything else is done.
         /// </summary>
         public void Do(string sourceFile, string destination = null, string outputFormat = "eml")
         {
             ReconfigureLogLocation(destination);
             var extension = _connector.PathUtils.GetExtension(sourceFile);
-            switch (extension)
+            switch (extension.ToLowerInvariant())
             {
                  case ".csv":
                     var importReader = CreateCsvReader(sourceFile);
