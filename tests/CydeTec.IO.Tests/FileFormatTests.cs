@@ -15,6 +15,7 @@ namespace CydeTec.IO.Tests
         {
             { "docx", FileFormatClass.OfficeXml },
             { "compound", FileFormatClass.Office2003 },
+            { "compound with 100 embedded objects", FileFormatClass.Office2003 },
             { "zip", FileFormatClass.Unknown },
             { "corrupt compound", FileFormatClass.Unknown },
             { "text", FileFormatClass.Unknown },
@@ -27,6 +28,7 @@ namespace CydeTec.IO.Tests
             {
                 case "docx": return TestFiles.Docx();
                 case "compound": return TestFiles.CompoundFile();
+                case "compound with 100 embedded objects": return TestFiles.CompoundFile(100);
                 case "zip": return TestFiles.Zip("notes.txt", "hello");
                 // The compound file signature followed by a header that is not one.
                 case "corrupt compound": return new MemoryStream(new byte[] { 0xd0, 0xcf, 0x11, 0xe0, 0xa1, 0xb1, 0x1a, 0xe1 }.Concat(Enumerable.Repeat((byte)0xff, 1024)).ToArray());
@@ -43,9 +45,12 @@ namespace CydeTec.IO.Tests
         }
 
         [Fact]
-        public void DocxFiltersToItsOfficePartsWithoutRelationships()
+        public void DocxSniffedThenFiltersToItsOfficePartsWithoutRelationships()
         {
-            Assert.Equal("<doc>HELLO</doc><s/>", ReadAll(FilteredStreamFactory.CreateFilteredStream(TestFiles.Docx(), FileFormatClass.OfficeXml)));
+            var docx = TestFiles.Docx();
+
+            Assert.Equal(FileFormatClass.OfficeXml, FileFormatSniffer.SniffFileFormat(docx));
+            Assert.Equal("<doc>HELLO</doc><s/>", ReadAll(FilteredStreamFactory.CreateFilteredStream(docx, FileFormatClass.OfficeXml)));
         }
 
         [Fact]
@@ -54,12 +59,15 @@ namespace CydeTec.IO.Tests
             Assert.Equal("OLEWD-BODY", ReadAll(FilteredStreamFactory.CreateFilteredStream(TestFiles.CompoundFile(), FileFormatClass.Office2003)));
         }
 
-        [Fact]
-        public void EmailFiltersToDateSenderSubjectAndBody()
+        [Theory]
+        [InlineData("RE: Quarterly report", null, "quarterly report" + "HelloBob")]
+        [InlineData(null, null, "HelloBob")]
+        [InlineData("Hi", "AP8=", "hi" + "HelloBob" + "AP8=")]
+        public void EmailFiltersToDateSenderSubjectBodyAndAttachments(string subject, string attachment, string expected)
         {
-            var filtered = FilteredStreamFactory.CreateFilteredStream(TestFiles.Eml(), FileFormatClass.Email, true, TestFiles.MimeFileId);
+            var filtered = FilteredStreamFactory.CreateFilteredStream(TestFiles.Eml(subject, attachment), FileFormatClass.Email, true, TestFiles.MimeFileId);
 
-            Assert.Equal("2021-06-01T10:00:00.0000000Z" + "alice@example.com" + "quarterly report" + "HelloBob", ReadAll(filtered));
+            Assert.Equal("2021-06-01T10:00:00.0000000Z" + "alice@example.com" + expected, ReadAll(filtered));
         }
 
         [Fact]

@@ -44,12 +44,14 @@ namespace CydeTec.IO.Tests
         /// A Word 97-2003 shaped compound file: an object pool, the WordDocument stream, a summary
         /// property set and a data store, which the fingerprint leaves out.
         /// </summary>
-        public static MemoryStream CompoundFile()
+        public static MemoryStream CompoundFile(int embeddedObjects = 1)
         {
             var output = new MemoryStream();
             using (var root = RootStorage.Create(output, Version.V3, StorageModeFlags.LeaveOpen))
             {
-                Write(root.CreateStorage("ObjectPool").CreateStorage("_1").CreateStream("Ole"), "OLE");
+                var pool = root.CreateStorage("ObjectPool");
+                for (var i = 1; i <= embeddedObjects; i++)
+                    Write(pool.CreateStorage("_" + i).CreateStream("Ole"), "OLE");
                 Write(root.CreateStream("WordDocument"), "WD-BODY");
                 Write(root.CreateStream("\u0005SummaryInformation"), "SUMMARY");
                 Write(root.CreateStorage("MsoDataStore").CreateStream("Props"), "PROPS");
@@ -58,17 +60,24 @@ namespace CydeTec.IO.Tests
             return output;
         }
 
-        public static MemoryStream Eml()
+        /// <summary>
+        /// A plain text message; with no subject it has no Subject header, and with an attachment
+        /// (Base64 text) it is multipart with the text first.
+        /// </summary>
+        public static MemoryStream Eml(string subject = "RE: Quarterly report", string attachment = null)
         {
             var text =
                 "From: Alice <alice@example.com>\r\n" +
                 "To: bob@example.com\r\n" +
-                "Subject: RE: Quarterly report\r\n" +
+                (subject == null ? "" : "Subject: " + subject + "\r\n") +
                 "Date: Tue, 01 Jun 2021 10:00:00 +0000\r\n" +
                 "MIME-Version: 1.0\r\n" +
+                (attachment == null ? "" : "Content-Type: multipart/mixed; boundary=B\r\n\r\n--B\r\n") +
                 "Content-Type: text/plain; charset=us-ascii\r\n" +
                 "\r\n" +
-                "Hello Bob\r\n";
+                "Hello Bob\r\n" +
+                (attachment == null ? "" : "--B\r\nContent-Type: application/octet-stream; name=a.bin\r\nContent-Disposition: attachment; filename=a.bin\r\n" +
+                    "Content-Transfer-Encoding: base64\r\n\r\n" + attachment + "\r\n--B--\r\n");
             return new MemoryStream(Encoding.ASCII.GetBytes(text));
         }
 

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using CydeTec.Core.Xml;
 using CydeTec.IO.Actions;
 using CydeTec.IO.Indexing;
 using CydeTec.IO.Metadata;
 using CydeTec.Model.Actions.Transformation;
 using CydeTec.Model.Analysis;
 using CydeTec.Model.Configuration;
+using CydeTec.Model.Data.Taxonomy;
 using CydeTec.Model.IO;
 using CydeTec.Model.Indexing;
 using CydeTec.Model.MetaData;
@@ -147,6 +149,7 @@ namespace CydeTec.IO.Tests
             var export = new MetaDataDefinitionFileWrapper { Name = "Finance", Description = "Invoices" };
             export.AddExtractionRules(new List<ExtractionRule> { keywordRule });
             export.AddFieldDefinitions(new List<FieldDefinition> { field }, new List<ExtractionRule> { keywordRule, regexRule });
+            export.AddTaxonomies(new Taxonomy { Name = "Departments", Children = new TaxonomyChild { Categories = new List<TaxonomyCategory> { new TaxonomyCategory { Name = "Sales" } } } }.ToXmlDocument(includeNamespaces: true));
 
             var import = XmlReader.Read<MetaDataDefinitionFileWrapper>(XmlWriter.Write(export));
 
@@ -161,6 +164,8 @@ namespace CydeTec.IO.Tests
             Assert.Equal(new object[] { "Invoice", MetaDataBuilder.BestMatchingRuleType, FieldMatchingMode.FirstValues, 1 },
                 new object[] { importedField.Name, importedField.FieldType, importedField.MatchStrategy, importedField.MaxValues });
             Assert.Equal(new[] { 7 }, importedField.Rules.Select(r => r.Id));
+            var taxonomy = import.GetTaxonomies().Single();
+            Assert.Equal(new[] { "Departments", "Sales" }, new[] { taxonomy.Key, taxonomy.Value.DocumentElement.FirstChild.FirstChild.Attributes["name"].Value });
         }
 
         [Fact]

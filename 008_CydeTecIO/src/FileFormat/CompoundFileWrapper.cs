@@ -57,9 +57,7 @@ namespace CydeTec.IO.FileFormat
                 // currentPath is shared across recursion, so each Add must be matched by the
                 // RemoveAt after the child call.
                 currentPath.Add(target.Name);
-                // The pre-increment also raises the count for later sibling storages in this
-                // closure, so depth is counted per storage visited, not only per level.
-                newEntries.AddRange(RetrieveFileList(currentPath, cfs.OpenStorage(target.Name), ++recursionCount));
+                newEntries.AddRange(RetrieveFileList(currentPath, cfs.OpenStorage(target.Name), recursionCount + 1));
                 currentPath.RemoveAt(currentPath.Count - 1);
             }
 

@@ -55,7 +55,7 @@ namespace CydeTec.IO.FileFormat
         {
             try {
                 stream.Seek(0, SeekOrigin.Begin);
-                using (var zipFile = new ZipFile(stream)) {
+                using (var zipFile = new ZipFile(stream, leaveOpen: true)) {
                     // Name lookup is case-sensitive, since ignoreCase is false.
                     return _officeXmlIndicatorFiles.Any(signatureFile => zipFile.FindEntry(signatureFile, false) != -1);
                 }

@@ -55,7 +55,7 @@ namespace CydeTec.IO.FilteredStreams
 
         private void PopulateNormalizedSubject()
         {
-            // Added even when empty. A null subject throws here, because ToLower is called on it.
+            // Added even when empty; a missing (null) subject is taken as empty.
             var subject = NormalizeSubject(_messageWrapper.Subject);
             _relevantEmailElements.Add(subject);
         }
@@ -65,7 +65,7 @@ namespace CydeTec.IO.FilteredStreams
             // Lowercases before the reply and forward prefixes are stripped, so "RE: Hi" and "Fw:
             // hi" both become "hi". The prefixes are removed anywhere in the text, not only at the
             // start.
-            return  originalSubject.ToLower()
+            return  (originalSubject ?? string.Empty).ToLower()
                                     .Replace("re:", "")
                                     .Replace("fw:", "")
                                     .Replace("fwd:", "")
@@ -113,9 +113,8 @@ namespace CydeTec.IO.FilteredStreams
 
                 foreach (var attachment in attachments)
                 {
-                    // Uses each attachment's ToString, so what gets fingerprinted depends on that
-                    // type's ToString output.
-                    _relevantEmailElements.Add(attachment.ToString());
+                    // As Base64 text, so every byte of the attachment survives the ASCII encoding.
+                    _relevantEmailElements.Add(Convert.ToBase64String(attachment));
                 }
             }
         }

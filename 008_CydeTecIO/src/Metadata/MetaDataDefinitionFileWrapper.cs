@@ -20,7 +20,7 @@ namespace CydeTec.IO.Metadata
 	[XmlRoot("MetaDataFile", Namespace = "http://www.vendor.example", IsNullable = false)]
 	public class MetaDataDefinitionFileWrapper
 	{
-		private const string TaxonomyNamespace = "http://www.vendor.example/Schemas/Taxonomy.xsd";
+		private const string TaxonomyNamespace = "http://www.cydetec.com/Schemas/Taxonomy.xsd";
 
 		/// <summary>
 		/// Starts every list empty so the Add methods and validators can run on a wrapper built in
