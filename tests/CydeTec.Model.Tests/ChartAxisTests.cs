@@ -4,7 +4,9 @@ using System.Linq;
 using CydeTec.Model.Dashboard.ChartAxis;
 using CydeTec.Model.Dashboard.ChartData;
 using CydeTec.Model.Dashboard.Charts;
+using CydeTec.Model.Data.Configuration;
 using CydeTec.Model.Services.Core;
+using CydeTec.Model.Services.ManagementReporting;
 using Moq;
 using Xunit;
 
@@ -37,6 +39,30 @@ namespace CydeTec.Model.Tests
             }
         }
 
+        private static DataSetAdapter Adapter(params DataTable[] tables)
+        {
+            var dataSet = new DataSet();
+            dataSet.Tables.AddRange(tables);
+            return new DataSetAdapter(dataSet);
+        }
+
+        /// <summary>
+        /// A result set of string columns, named comma-separated; numbers are read back from text.
+        /// </summary>
+        private static DataTable Table(string columns, params object[][] rows)
+        {
+            var table = new DataTable();
+            foreach (var column in columns.Split(','))
+            {
+                table.Columns.Add(column);
+            }
+            foreach (var row in rows)
+            {
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
         [Fact]
         public void FileAgeChartScalesItsThreeSeriesByTheirAxes()
         {
@@ -60,6 +86,7 @@ namespace CydeTec.Model.Tests
             var data = (ColumnLineAndAreaChartData)new FilesByCreatedDateChart(adapter).GetData();
 
             Assert.Equal("dashboard.FilesByCreatedDate", adapter.CommandName);
+            Assert.Equal("columnlineandarea", data.ChartType);
             Assert.Equal("Volume (GB)", data.YAxisTitle);
             Assert.Equal("Total Files", data.YAxis2Title);
             Assert.Equal(new[] { "2019", "2020" }, data.Categories);
@@ -69,6 +96,51 @@ namespace CydeTec.Model.Tests
             Assert.Equal(new[] { 1.5m, 3m }, series[0].Data);
             Assert.Equal(new[] { 10m, 1200m }, series[1].Data);
             Assert.Equal(new[] { 0.5m, 1m }, series[2].Data);
+        }
+
+        [Fact]
+        public void LargestExtensionsChartDrawsColumnsAgainstTheFirstAxisTitle()
+        {
+            var adapter = Adapter(Table("Max1,Max2", new object[] { 1200L, 3 * OneGb }),
+                Table("category,value1,value2", new object[] { ".pst", 1200L, 3 * OneGb }));
+
+            var data = (ColumnAndLineChartData)new TopNLargeExtensionsChart(adapter).GetData();
+
+            Assert.Equal("Total Files", data.YAxisTitle);
+            Assert.Equal("Volume (GB)", data.YAxis2Title);
+            var series = data.Series.Cast<DashboardChartSeries>().ToList();
+            Assert.Equal(new[] { "column", "line" }, series.Select(s => s.Type));
+            Assert.Equal(new[] { 0, 1 }, series.Select(s => s.YAxis));
+        }
+
+        [Fact]
+        public void HistoricVolumeChartReadsWithIntegratedLogin()
+        {
+            var adapter = Adapter(Table("SubCategory,Max", new object[] { "Hot", OneGb }),
+                Table("category,subcategory,value", new object[] { "2019", "Hot", OneGb }));
+
+            var data = new HistoricVolumeUnderManagementChart(adapter, Mock.Of<IManagementReportingConfiguration>(),
+                Mock.Of<IManagementReportingService>()).GetData();
+
+            Assert.Equal("dashboard.HistoricVolumeUnderManagement", adapter.CommandName);
+            Assert.Equal(new[] { "2019" }, data.Categories);
+        }
+
+        [Fact]
+        public void HistoricTierChartPadsSubCategoriesMissingFromTheLastCategory()
+        {
+            var adapter = Adapter(
+                Table("SubCategory,color,Max1,Max2", new object[] { "Hot", null, 3 * OneGb, 10L }, new object[] { "Cold", null, OneGb, 5L }),
+                Table("category,subcategory,value1,value2", new object[] { "2019", "Hot", OneGb, 10L },
+                    new object[] { "2019", "Cold", OneGb, 5L }, new object[] { "2020", "Hot", OneGb, 10L }));
+
+            var data = new HistoricTierByCostAndVolumeChart(adapter, Mock.Of<ICurrencyService>(),
+                Mock.Of<IManagementReportingConfiguration>(), Mock.Of<IManagementReportingService>()).GetData();
+
+            Assert.Equal(new[] { "2019", "2020" }, data.Categories);
+            var cold = data.Series.Cast<DashboardChartSeries>().Where(s => s.Name.StartsWith("Cold")).ToList();
+            Assert.Equal(new[] { 1m, 0m }, cold[0].Data);
+            Assert.Equal(new[] { 5m, 0m }, cold[1].Data);
         }
 
         [Theory]

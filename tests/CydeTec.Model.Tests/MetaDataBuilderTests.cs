@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using CydeTec.ConnectorsFramework;
 using CydeTec.Core;
 using CydeTec.Model.Data.DbModel;
 using CydeTec.Model.MetaData;
@@ -186,6 +187,21 @@ namespace CydeTec.Model.Tests
             Assert.Equal(9, field.ValueRule.Id);
             Assert.Equal(30, field.AfterProximity);
             Assert.Equal("{AllValues}{0}{4,9}", field.GetConfigString());
+        }
+
+        [Fact]
+        public void SourceFieldMappedToTwoDestinationsIsListedOnce()
+        {
+            Mapping Map(string source, MappingSourceType type, string destination) =>
+                MappingBuilder.Build(MappingBuilder.Build(source, type), MappingBuilder.Build(destination, MetadataFieldType.NotInitialized));
+            var set = MappingBuilder.Build("Import", new[]
+            {
+                Map("Owner", MappingSourceType.BasicMetadata, "Owner"),
+                Map("OWNER", MappingSourceType.BasicMetadata, "Custodian"),
+                Map("Owner", MappingSourceType.CalculatedField, "Author")
+            });
+
+            Assert.Equal(new[] { "Owner" }, set.GetSourceFields(MappingSourceType.BasicMetadata).Select(s => s.Name));
         }
 
         [Theory]

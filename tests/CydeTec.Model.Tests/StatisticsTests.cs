@@ -40,6 +40,21 @@ namespace CydeTec.Model.Tests
                 (int)RetrievalStatus.Completed, "FileSystem", (int)ResourceType.Folder, storageTier: tier);
         }
 
+        #region ResourceBuilder
+
+        [Theory]
+        [InlineData("/srv/data 2019")]
+        [InlineData("/srv/data.old")]
+        public void OverlappingStartLocationsAreFoundPastSiblingsThatSortBetween(string sibling)
+        {
+            var error = Assert.Throws<ANLocationException>(() =>
+                ResourceBuilder.Build(new[] { "/srv/data", sibling, "/srv/data/sub" }, new FileSystemConnector(false), true));
+
+            Assert.Equal(new[] { "/srv/data", "/srv/data/sub" }, error.Locations);
+        }
+
+        #endregion
+
         #region ContainerStatistics
 
         [Fact]

@@ -32,9 +32,13 @@ namespace CydeTec.Model.MetaData
             return Equals(obj as MappingSource);
         }
 
+        public override int GetHashCode()
+        {
+            return StringComparer.InvariantCultureIgnoreCase.GetHashCode(Name) ^ Type.GetHashCode();
+        }
+
         /// <summary>
-        /// GetHashCode is not overridden, so hash-based collections may not treat equal sources as
-        /// equal.
+        /// GetHashCode agrees with this: the name hashed without regard to case, with the type.
         /// </summary>
         private bool Equals(MappingSource obj)
         {

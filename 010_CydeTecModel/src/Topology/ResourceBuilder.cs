@@ -282,8 +282,8 @@ namespace CydeTec.Model.Topology
         }
 
         /// <summary>
-        /// Sorting makes every path that lies under another come straight after it; for example
-        /// "\\s\a", "\\s\a\b", "\\s\ab" sorts so the inner loop can stop at the first non-match.
+        /// Sorting puts every path that lies under another after it, but not always straight after:
+        /// "\\s\a", "\\s\a.old", "\\s\a\b" sorts so, hence the inner loop scans every later path.
         /// </summary>
         private static IEnumerable<string> IdentifyOverlappingPaths(Dictionary<int, Container> containers,
             IConnector connector)
@@ -310,9 +310,9 @@ namespace CydeTec.Model.Topology
 
                     if (!childPath.StartsWith(parentPathWithSeperator))
                     {
-                        // Because the list is sorted, once a later path fails the prefix test no
-                        // path after it can lie under this parent.
-                        break;
+                        // A sibling such as "\\s\a.old" sorts between "\\s\a" and "\\s\a\b", so
+                        // the scan goes on past it.
+                        continue;
                     }
 
                     // Both ends of an overlap are reported, and the set keeps each path only once.

@@ -53,10 +53,10 @@ namespace CydeTec.Model.Dashboard.ChartData
                 YAxis2Title = visitor2.GetAxisTitle();
             }
 
-            // The column series goes on axis 1 and the line series on axis 0, so the two series
-            // use separate axes.
-            var series1 = CreateEmptySeries(ChartTypes.Column, visitor, 1);
-            var series2 = CreateEmptySeries(ChartTypes.Line, visitor2, 0);
+            // The column series goes on axis 0 and the line series on axis 1, matching the axis
+            // titles the visitors set above.
+            var series1 = CreateEmptySeries(ChartTypes.Column, visitor, 0);
+            var series2 = CreateEmptySeries(ChartTypes.Line, visitor2, 1);
 
             reader.NextResult();
             while (reader.Read())

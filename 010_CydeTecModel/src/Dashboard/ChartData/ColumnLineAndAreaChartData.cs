@@ -15,7 +15,7 @@ namespace CydeTec.Model.Dashboard.ChartData
     {
         public ColumnLineAndAreaChartData()
         {
-            ChartType = EnumExtensions.GetDescription(ChartTypes.ColumnAndLine);
+            ChartType = EnumExtensions.GetDescription(ChartTypes.ColumnLineAndArea);
         }
 
         public string YAxis2Title { get; set; }

@@ -118,8 +118,9 @@ namespace CydeTec.Model.Dashboard.ChartData
                 subCategoryValuesC[subCategory].Data.Add(val2);
             }
 
-            // Unlike StackedChartData, the last category is not padded, so series with no row
-            // there end one value short.
+            // Pads the last category as well; with no category rows nothing is padded.
+            PolyfillSparseValues(subCategoryValuesA.Values, categories.Count - 1);
+            PolyfillSparseValues(subCategoryValuesC.Values, categories.Count - 1);
             Categories = categories;
             FinalizeSeries(subCategoryValuesA.Values, visitor);
             FinalizeSeries(subCategoryValuesC.Values, visitor2);

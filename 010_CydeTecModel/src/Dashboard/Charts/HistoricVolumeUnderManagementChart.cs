@@ -42,9 +42,8 @@ namespace CydeTec.Model.Dashboard.Charts
             {
                 var credentials = _managementReportingService.GetMrdbCredentialsWithoutHandlingExceptions();
                 // A credential type that is requested but not licensed stops the query with an
-                // exception; this check runs before the null-conditional Id test below, so a null
-                // credential throws here.
-                if (credentials.Item2.CyberArkTypeRequestedButNotLicensed)
+                // exception; a null credential (integrated login) passes, as in the Id test below.
+                if (credentials.Item2?.CyberArkTypeRequestedButNotLicensed == true)
                 {
                     throw new RemoteCredentialUnlicensedException(
                         $"An attempt to retrive information from the MRDB with CyberArk credentials was made without CyberArk being licensed");
