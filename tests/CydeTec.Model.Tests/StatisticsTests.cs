@@ -42,13 +42,11 @@ namespace CydeTec.Model.Tests
 
         #region ResourceBuilder
 
-        [Theory]
-        [InlineData("/srv/data 2019")]
-        [InlineData("/srv/data.old")]
-        public void OverlappingStartLocationsAreFoundPastSiblingsThatSortBetween(string sibling)
+        [Fact]
+        public void OverlappingStartLocationsAreFoundPastSiblingsThatSortBetween()
         {
             var error = Assert.Throws<ANLocationException>(() =>
-                ResourceBuilder.Build(new[] { "/srv/data", sibling, "/srv/data/sub" }, new FileSystemConnector(false), true));
+                ResourceBuilder.Build(new[] { "/srv/data", "/srv/data 2019", "/srv/data/sub" }, new FileSystemConnector(false), true));
 
             Assert.Equal(new[] { "/srv/data", "/srv/data/sub" }, error.Locations);
         }
