@@ -12,7 +12,7 @@ namespace CydeTec.IO.Tests
         [Fact]
         public void CsvImportReadsHeadersAndRowsAndSkipsComments()
         {
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".CSV");
             File.WriteAllText(path, "# exported 2020\nName,AGE,Name\nBob,30,B2\n\"Smith, J\",41,S2\n");
             try
             {
@@ -31,7 +31,6 @@ namespace CydeTec.IO.Tests
         }
 
         [Theory]
-        [InlineData("import.CSV", "Un-Supported import format : .CSV")]
         [InlineData("import.txt", "Un-Supported import format : .txt")]
         public void ImportOfAnotherExtensionIsRefused(string fileName, string message)
         {
