@@ -9,7 +9,7 @@ namespace CydeTec.ConnectorsFramework
         {
             if (sslPolicyErrors == SslPolicyErrors.None)
                 return true;
-            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) == 0)
+            if (sslPolicyErrors != SslPolicyErrors.RemoteCertificateChainErrors)
                 return false;
             if (chain == null || chain.ChainStatus == null)
                 return false;
