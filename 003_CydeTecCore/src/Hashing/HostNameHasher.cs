@@ -6,7 +6,7 @@ namespace CydeTec.Core.Hashing
     {
         private const string LocalHostHash = "49960DE5";
         private const int HexStringLimit = 4;
-        private static bool _hashComputed;
+        private static volatile bool _hashComputed;
         private static string _hash;
 
         public static string LocalHash => LocalHostHash;
@@ -22,6 +22,7 @@ namespace CydeTec.Core.Hashing
                 if (!_hashComputed)
                 {
                     _hash = GetHash();
+                    _hashComputed = true;
                 }
                 return _hash;
             }
@@ -35,8 +36,6 @@ namespace CydeTec.Core.Hashing
             var lwrMachineName = Environment.MachineName.ToLower();
 
             var md5 = hasher.ComputeHashFromString(lwrMachineName);
-
-            _hashComputed = true;
 
             // "Why the hell are you truncating the hash???", you say, are you bonkers.
             // We have to use this hash in a PK and POSTGRES only supports a limited set of data types and string
