@@ -20,8 +20,13 @@ namespace CydeTec.Core.IO
 
             var length = (int)stream.Length;
             var bytes = new byte[length];
-            stream.Read(bytes, 0, length);
+            var offset = 0;
+            int read;
+            while (offset < length && (read = stream.Read(bytes, offset, length - offset)) > 0)
+                offset += read;
             stream.Close();
+            if (offset < length)
+                System.Array.Resize(ref bytes, offset);
 
             return bytes;
         }
