@@ -150,6 +150,7 @@ namespace CydeTec.Core
                 int ret = Marshal.GetLastWin32Error();
                 // Close the Token that was previously opened.
                 CloseHandle(_tokenHandle); // Close the token that was previously opened in logonUser
+                _tokenHandle = IntPtr.Zero;
 
                 throw new ImpersonationException(ret, @"Unable to duplicate token!", _userName, _domain);
             }
@@ -176,9 +177,15 @@ namespace CydeTec.Core
             }
 
             if (_tokenHandle != IntPtr.Zero)
+            {
                 CloseHandle(_tokenHandle);
+                _tokenHandle = IntPtr.Zero;
+            }
             if (_dupeTokehHandle != IntPtr.Zero)
+            {
                 CloseHandle(_dupeTokehHandle);
+                _dupeTokehHandle = IntPtr.Zero;
+            }
         }
 
         /// <summary>
@@ -288,8 +295,8 @@ namespace CydeTec.Core
         /// </summary>
         void IDisposable.Dispose()
         {
-            // This does not undo impersonation; UndoImpersonate is what reverts the thread and
-            // closes the logon tokens.
+            // UndoImpersonate reverts the thread and closes the logon tokens.
+            UndoImpersonate();
             if (IntPtr.Zero != _impersonationHandle)
             {
                 CloseHandle(_impersonationHandle);
