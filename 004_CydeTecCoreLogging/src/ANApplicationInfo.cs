@@ -33,7 +33,8 @@ namespace CydeTec.Core.Logging
                 if (titleAttribute == null || String.IsNullOrEmpty(titleAttribute.Title))
                 {
                     // If the title attribute is not set, then use the entry assembly's filename
-                    return Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().CodeBase);
+                    Assembly entryAssembly = Assembly.GetEntryAssembly();
+                    return (entryAssembly != null) ? Path.GetFileNameWithoutExtension(entryAssembly.CodeBase) : String.Empty;
                 }
                 else { return titleAttribute.Title; }
             }
