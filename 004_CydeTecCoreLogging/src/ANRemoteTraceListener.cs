@@ -17,8 +17,8 @@ namespace CydeTec.Core.Logging
     public class ANRemoteTraceListener : CustomTraceListener
     {
         /// <summary>
-        /// Text written with Write and WriteLine builds up per managed thread id, and entries are
-        /// never removed, so each thread's text keeps growing for the life of the listener.
+        /// Text written with Write and WriteLine builds up per managed thread id, and each thread's
+        /// entry is removed when WriteLine ends the line.
         /// </summary>
         private readonly Dictionary<int, string> threadMessage = new Dictionary<int, string>();
 
@@ -40,6 +40,8 @@ namespace CydeTec.Core.Logging
                 logClient.LogMessage(msg);
                 logClient.Close();
             }
+
+            threadMessage.Remove(threadId);
         }
 
         //The trace listener interface does not currently call WriteLine with specific messages, they must be
