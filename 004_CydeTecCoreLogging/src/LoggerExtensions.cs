@@ -191,14 +191,9 @@ namespace CydeTec.Core.Logging
 
         public static void WarnOnce(this Logger logger, string message)
         {
-            // Use a thread safe variation on the typical double checked locking logic to reduce locking occuring everytime
-            if (LogOnceCache.Contains(message))
-            {
-                return;
-            }
+            // HashSet is not safe to read while another thread writes to it, so the check is made under the lock
             lock (LogOnceCacheLock)
             {
-                // Check again in case it was added by another thread just before the lock was achieved by this thread
                 if (LogOnceCache.Contains(message))
                 {
                     return;
