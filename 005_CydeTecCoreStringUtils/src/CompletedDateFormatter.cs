@@ -22,12 +22,12 @@ namespace CydeTec.Core.StringUtils
                 // Times in the future show an absolute local date.
                 if (localTime.TotalSeconds < 0)
                 {
-                    return dateTime.ToLocalTime().ToString("yyyy/MM/dd HH:mm");
+                    return (dateTime.Kind == DateTimeKind.Utc ? dateTime.ToLocalTime() : dateTime).ToString("yyyy/MM/dd HH:mm");
                 }
 
                 if (localTime.Days > 0)
                 {
-                    return dateTime.ToLocalTime().ToString("yyyy/MM/dd HH:mm");
+                    return (dateTime.Kind == DateTimeKind.Utc ? dateTime.ToLocalTime() : dateTime).ToString("yyyy/MM/dd HH:mm");
                 }
                 // Days is zero here, so Hours runs from 1 to 23. It is always plural, as in "1
                 // hours ago".
