@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -11,14 +12,14 @@ namespace CydeTec.Core.StringUtils
 
         private static readonly Regex WhiteSpacePacker;
         /// <summary>
-        /// The cache is never cleared and has no locking, so concurrent calls can corrupt it.
+        /// The cache is never cleared.
         /// </summary>
         private static IDictionary<string, string> cachedCamelCase;
 
         static StringFormatters()
         {
             WhiteSpacePacker = new Regex(@"\s+");
-            cachedCamelCase = new Dictionary<string, string>();
+            cachedCamelCase = new ConcurrentDictionary<string, string>();
         }
 
         /// <summary>
