@@ -45,7 +45,7 @@ namespace CydeTec.Core.StringUtils
 
             return (formattable != null)
                        ? formattable.ToString(format, formatProvider)
-                       : arg.ToString();
+                       : (arg != null ? arg.ToString() : string.Empty);
         }
     }
 }
