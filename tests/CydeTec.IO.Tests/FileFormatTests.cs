@@ -51,6 +51,18 @@ namespace CydeTec.IO.Tests
 
             Assert.Equal(FileFormatClass.OfficeXml, FileFormatSniffer.SniffFileFormat(docx));
             Assert.Equal("<doc>HELLO</doc><s/>", ReadAll(FilteredStreamFactory.CreateFilteredStream(docx, FileFormatClass.OfficeXml)));
+
+            // A well-compressed part read in small chunks: many reads come from one block of the zip.
+            var body = "<doc>" + new string('a', 100000) + "</doc>";
+            var text = new StringBuilder();
+            var buffer = new byte[16];
+            using (var filtered = FilteredStreamFactory.CreateFilteredStream(TestFiles.Docx(body), FileFormatClass.OfficeXml))
+            {
+                int read;
+                while ((read = filtered.Read(buffer, 0, buffer.Length)) > 0)
+                    text.Append(Encoding.ASCII.GetString(buffer, 0, read));
+            }
+            Assert.Equal(body + "<s/>", text.ToString());
         }
 
         [Fact]

@@ -74,6 +74,10 @@ namespace CydeTec.IO.FilteredStreams
                 var readLength = _zipFileStream.Read(tempBuffer, 0, sizeRequired);
                 filteredBuffer.AddRange(tempBuffer.Take(readLength));
 
+                // Decompressed output counts as progress even when the base stream has not moved.
+                if (readLength > 0)
+                    _identicalStreamPositionCount = 0;
+
                 sizeRequired = sizeRequired - readLength;
 
                 // A zero-length read with bytes still wanted means the current entry is exhausted,
