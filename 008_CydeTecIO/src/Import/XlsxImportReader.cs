@@ -25,7 +25,7 @@ namespace CydeTec.IO.Import
         {
             // The stream is opened here and released only by Dispose; if SLDocument throws, the
             // stream stays open.
-            _xlsxStream = new FileStream(importFile, FileMode.Open);
+            _xlsxStream = new FileStream(importFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             _xlsxDocument = new SLDocument(_xlsxStream);
 
             if (hasHeaders)
@@ -129,7 +129,7 @@ namespace CydeTec.IO.Import
                 //exponential values will be misunderstood by openxml
                 var numericValue = Math.Round(xlsxDocument.GetCellValueAsDecimal(rowIndex, columnIndex), 10);
                 //could display 1,500,000... but looks sloppy if it attempts to round down
-                return numericValue.ToString("C");
+                return numericValue.ToString(formatCode.Contains("$") ? "C" : "N");
             }
 
             // A format starting with "0", such as "0.00", renders with "N", for example 1234.5 as
