@@ -24,6 +24,7 @@ namespace CydeTec.IO.Indexing
         /// Holds the caller's field-id lookup only while a mapping is in progress; it is cleared in
         /// the finally blocks, so a call made outside MapToModel finds it null.
         /// </summary>
+        [ThreadStatic]
         private static Func<IEnumerable<string>, IDictionary<string, int>> _fieldIdProvider;
 
         /// <summary>
@@ -86,6 +87,7 @@ namespace CydeTec.IO.Indexing
                     // Each template is mapped on demand while _fieldIdProvider is still set;
                     // MapToModel(SerializableIndexTemplate) relies on it through
                     // LookupFieldIdsForNames and the filter mapping.
+                    _fieldIdProvider = fieldIdProvider;
                     yield return MapToModel(serializableTemplate);
                 }
             }
