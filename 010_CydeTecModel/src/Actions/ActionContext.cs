@@ -176,11 +176,11 @@ namespace CydeTec.Model.Actions
 
 			// For report actions, shortcuts come from the explicit flag or from a Shortcut
 			// original file action.
-			if (ReportConfiguration.CreateShortcuts != null && ReportConfiguration.CreateShortcuts.Value)
+			if (ReportConfiguration != null && ReportConfiguration.CreateShortcuts != null && ReportConfiguration.CreateShortcuts.Value)
 			{
 				return true;
 			}
-			return ReportConfiguration.OriginalFileAction == OriginalFileAction.Shortcut;
+			return ReportConfiguration != null && ReportConfiguration.OriginalFileAction == OriginalFileAction.Shortcut;
 		}
 
 		public CleanUpContainerAction GetCleanupEmptyContainers()
@@ -280,7 +280,7 @@ namespace CydeTec.Model.Actions
 		public bool GetKeepParentContainer()
 		{
 			// Parent containers are always kept for cleanser actions and for Delete reports.
-			if (null != DuplicationCleanserConfiguration || ReportConfiguration.ActionType == ActionType.Delete)
+			if (null != DuplicationCleanserConfiguration || (ReportConfiguration != null && ReportConfiguration.ActionType == ActionType.Delete))
 				return true;
 
 			if (ReportConfiguration != null)
