@@ -194,8 +194,8 @@ namespace CydeTec.Model.Actions.ActionData
         /// </returns>
         public override IEnumerable<Location> GetSourceLocations()
         {
-            // Location takes precedence; with no Location, Aoi must be set or this throws.
-            return Location == null
+            // Aoi takes precedence; with no Aoi, the single Location is used.
+            return Aoi != null
                 ? Aoi.Locations.Values
                 : new List<Location> { Location };
         }
