@@ -104,7 +104,7 @@ namespace CydeTec.Model.Actions
 			string tempR;
 			// When the folder already ends with ".zip#", the name is appended directly, not joined
 			// with a separator.
-			if (isInArchive && folderPath.EndsWith(ZipFileIdentifier))
+			if (isInArchive && folderPath.EndsWith(ZipFileIdentifier, StringComparison.InvariantCultureIgnoreCase))
 			{
 				tempR = folderPath + filename;
 			}
