@@ -1,6 +1,7 @@
 using CydeTec.ConnectorsFramework;
 using CydeTec.Model.Services.CredentialManagement;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 
 namespace CydeTec.Model.CredentialManagement
@@ -71,7 +72,7 @@ namespace CydeTec.Model.CredentialManagement
                    && string.Equals(UserName, other.UserName)
                    && string.Equals(Password, other.Password)
                    && string.Equals(Alias, other.Alias)
-                   && Equals(Certificate, other.Certificate)
+                   && (Certificate == other.Certificate || (Certificate != null && other.Certificate != null && Certificate.SequenceEqual(other.Certificate)))
                    && IsCertificateVerified.Equals(other.IsCertificateVerified)
                    && Equals(CyberArkLocation, other.CyberArkLocation);
         }
@@ -84,7 +85,7 @@ namespace CydeTec.Model.CredentialManagement
             return ((((((int)CredentialType * HashBase ^ (Alias != null ? Alias.GetHashCode() : 1)) * HashBase ^
                 (UserName != null ? UserName.GetHashCode() : 1)) * HashBase ^
                 (Password != null ? Password.GetHashCode() : 1)) * HashBase ^
-                (Certificate != null ? Certificate.GetHashCode() : 1)) * HashBase ^
+                (Certificate != null ? Certificate.Length : 1)) * HashBase ^
                 IsCertificateVerified.GetHashCode()) * HashBase ^
                 (CyberArkLocation != null ? CyberArkLocation.GetHashCode() : 1);
         }
