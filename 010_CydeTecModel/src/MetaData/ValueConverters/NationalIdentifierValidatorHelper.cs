@@ -6,6 +6,7 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
@@ -123,12 +124,68 @@ namespace CydeTec.Model.MetaData.ValueConverters
             try
             {
                 // An unsigned or unreadable file throws CryptographicException, which is turned
-                // into an empty hash and so is rejected.
+                // into an empty hash and so is rejected. A file whose signature does not verify
+                // also yields an empty hash.
+                if (!FileSignatureIsValid(path))
+                    return string.Empty;
                 return X509Certificate.CreateFromSignedFile(path).GetCertHashString();
             }
             catch (CryptographicException)
             {
                 return string.Empty;
+            }
+            catch (DllNotFoundException)
+            {
+                // Without wintrust.dll (outside Windows) no signature can be verified, so the
+                // file is rejected.
+                return string.Empty;
+            }
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private sealed class WinTrustFileInfo
+        {
+            public uint cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustFileInfo));
+            public string pcwszFilePath;
+            public IntPtr hFile = IntPtr.Zero;
+            public IntPtr pgKnownSubject = IntPtr.Zero;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private sealed class WinTrustData
+        {
+            public uint cbStruct = (uint)Marshal.SizeOf(typeof(WinTrustData));
+            public IntPtr pPolicyCallbackData = IntPtr.Zero;
+            public IntPtr pSIPClientData = IntPtr.Zero;
+            public uint dwUIChoice = 2;             // WTD_UI_NONE
+            public uint fdwRevocationChecks = 0;    // WTD_REVOKE_NONE
+            public uint dwUnionChoice = 1;          // WTD_CHOICE_FILE
+            public IntPtr pFile = IntPtr.Zero;
+            public uint dwStateAction = 0;          // WTD_STATEACTION_IGNORE
+            public IntPtr hWVTStateData = IntPtr.Zero;
+            public IntPtr pwszURLReference = IntPtr.Zero;
+            public uint dwProvFlags = 0;
+            public uint dwUIContext = 0;
+        }
+
+        [DllImport("wintrust.dll", ExactSpelling = true, CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, [In] WinTrustData pWVTData);
+
+        private static bool FileSignatureIsValid(string path)
+        {
+            // WINTRUST_ACTION_GENERIC_VERIFY_V2
+            var action = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+            var filePtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WinTrustFileInfo)));
+            try
+            {
+                Marshal.StructureToPtr(new WinTrustFileInfo { pcwszFilePath = path }, filePtr, false);
+                var result = WinVerifyTrust(IntPtr.Zero, action, new WinTrustData { pFile = filePtr });
+                Marshal.DestroyStructure(filePtr, typeof(WinTrustFileInfo));
+                return result == 0;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(filePtr);
             }
         }
 
