@@ -250,6 +250,8 @@ namespace CydeTec.Model.Performance
         {
             // locate ancestor locations of the file.  the one found locally to the file action should be used for matching
             var stub = _topologyService.GetContainer(locationPath);
+            if (stub == null)
+                return;
             // find an existing connector instance of the specified type
             IConnector connector = _connectorService.GetConnectorForContainer(stub.Id);
 
