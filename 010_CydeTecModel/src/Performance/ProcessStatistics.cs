@@ -293,8 +293,9 @@ namespace CydeTec.Model.Performance
             // Append process details
             endReport.AppendLine();
             endReport.AppendLine(ActionReportTitle);
-            // The action dictionary is read outside the lock, so calls to AddActionStatistics made
-            // during this loop can change the collection while it is being enumerated.
+            // The action dictionary is read under the lock, so calls to AddActionStatistics wait
+            // until this loop has finished enumerating the collection.
+            lock (StatisticsLock)
             foreach (var action in _actions.Values)
             {
                 if (ProcessedCount > 0)
