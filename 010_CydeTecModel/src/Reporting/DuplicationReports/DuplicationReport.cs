@@ -96,7 +96,7 @@ namespace CydeTec.Model.Reporting.DuplicationReports
                 Name = name, 
                 CreationDate = creationDate, 
                 AreaOfInterestId = aoiId,
-                Clusters = null
+                Clusters = new List<Cluster>()
             };
         }
 
