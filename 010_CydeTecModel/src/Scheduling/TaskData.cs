@@ -144,6 +144,7 @@ namespace CydeTec.Model.Scheduling
             var estimate = TimeSpan.Zero;
             if (!HasHistory()) return estimate;
             var currentHistory = GetCurrentHistory();
+            if (currentHistory == null) return estimate;
             // While a run is in progress, prefer its own estimate and fall back to the average
             // over past runs that completed this process type.
             if (currentHistory.Status == ProcessStatus.InProgress)
