@@ -45,7 +45,9 @@ namespace CydeTec.Model.Security
             if (PrincipalType != other.PrincipalType)
             {
                 // Groups sort before every other principal type.
-                return PrincipalType == PrincipalType.Group ? -1 : 1;
+                if (PrincipalType == PrincipalType.Group) return -1;
+                if (other.PrincipalType == PrincipalType.Group) return 1;
+                return PrincipalType.CompareTo(other.PrincipalType);
             }
 
             var principalName = string.Compare(Name, other.Name, StringComparison.InvariantCultureIgnoreCase);
