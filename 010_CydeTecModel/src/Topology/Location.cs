@@ -69,8 +69,8 @@ namespace CydeTec.Model.Topology {
         /// Determines whether the assoiciated URI references a local machine.
         /// </summary>
         public bool IsLocalPath {
-            // Throws if Path is null, which the first BuildLocation overload allows.
-            get { return Path.IsLoopback; }
+            // Returns false if Path is null, which the first BuildLocation overload allows.
+            get { return Path != null && Path.IsLoopback; }
         }
 
         /// <summary>
