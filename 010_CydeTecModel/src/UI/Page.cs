@@ -6,8 +6,8 @@ using CydeTec.Model.Licensing;
 namespace CydeTec.Model.UI
 {
     /// <summary>
-    /// A navigation page. Equality ignores case on Path only, but the hash code uses both Title and
-    /// Path.
+    /// A navigation page. Equality ignores case on Path only, and the hash code uses Path only,
+    /// ignoring case.
     /// </summary>
     public class Page
     {
@@ -25,9 +25,9 @@ namespace CydeTec.Model.UI
 
         public override int GetHashCode()
         {
-            // Throws if Title or Path is null. The builder prevents that, but the setters are
+            // Throws if Path is null. The builder prevents that, but the setters are
             // public.
-            return Title.GetHashCode()*Path.GetHashCode();
+            return StringComparer.InvariantCultureIgnoreCase.GetHashCode(Path);
         }
 
         public override bool Equals(object obj)
