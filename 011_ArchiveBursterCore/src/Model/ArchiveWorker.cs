@@ -50,11 +50,12 @@ namespace ArchiveBurster.Core.Model
 
         /// <summary>
         /// The extension check ignores case, so ".PST" or ".CSV" is taken as well.
-        /// The log target is moved into the destination folder before anything else is done.
+        /// When a destination is given, the log target is moved into it before anything else is done.
         /// </summary>
         public void Do(string sourceFile, string destination = null, string outputFormat = "eml")
         {
-            ReconfigureLogLocation(destination);
+            if (destination != null)
+                ReconfigureLogLocation(destination);
             var extension = _connector.PathUtils.GetExtension(sourceFile);
             switch (extension.ToLowerInvariant())
             {
