@@ -47,10 +47,9 @@ namespace CydeTec.Core.StringUtils
             }
             var formattable = arg as IFormattable;
 
-            // A null non-DateTime arg throws here.
             return (formattable != null)
                        ? formattable.ToString(format, formatProvider)
-                       : arg.ToString();
+                       : (arg != null ? arg.ToString() : string.Empty);
         }
     }
 }

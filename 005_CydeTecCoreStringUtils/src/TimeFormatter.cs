@@ -27,7 +27,7 @@ namespace CydeTec.Core.StringUtils
             }
 
             var formatable = arg as IFormattable;
-            return formatable == null ? arg.ToString() : formatable.ToString(format, formatProvider);
+            return formatable == null ? (arg != null ? arg.ToString() : string.Empty) : formatable.ToString(format, formatProvider);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace CydeTec.Core.StringUtils
             }
 
             var formattable = arg as IFormattable;
-            return formattable == null ? arg.ToString() : formattable.ToString(format, formatProvider);
+            return formattable == null ? (arg != null ? arg.ToString() : string.Empty) : formattable.ToString(format, formatProvider);
         }
     }
 }
