@@ -15,7 +15,7 @@ namespace CydeTec.IO.Actions
     /// Writes the action audit trail as UTF-8 CSV, with a comment line describing the work item
     /// before the header row.
     /// </summary>
-    public class CsvActionAuditLogExporter : IxreTix, IAuditLogExporter
+    public class CsvActionAuditLogExporter : BaseCsvWriter, IAuditLogExporter
     {
         private readonly ITaskRepository _repository;
 

@@ -16,7 +16,7 @@ namespace CydeTec.IO.Metadata
     /// Exports the audit log of a metadata import run as CSV: a comment line that describes the
     /// task, a header row, then one line per entry.
     /// </summary>
-    public class CsvMetadataImportAuditLogExporter : IxreTix, IAuditLogExporter
+    public class CsvMetadataImportAuditLogExporter : BaseCsvWriter, IAuditLogExporter
     {
         private readonly ITaskRepository _repository;
         

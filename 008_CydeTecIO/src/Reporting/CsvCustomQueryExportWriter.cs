@@ -8,7 +8,7 @@ using CydeTec.Model.Reporting;
 
 namespace CydeTec.IO.Reporting
 {
-    public class CsvCustomQueryExportWriter : IxreTix, ICustomQueryExportWriter
+    public class CsvCustomQueryExportWriter : BaseCsvWriter, ICustomQueryExportWriter
     {
         private readonly ICustomQueryRepository _customQueryRepository;
 

@@ -7,7 +7,7 @@ using System;
 
 namespace CydeTec.IO.Reporting
 {
-    public class CsvReportContainerExportWriter : IxreTix, IReportContainerExportWriter
+    public class CsvReportContainerExportWriter : BaseCsvWriter, IReportContainerExportWriter
     {
         private string WriteHeadersRow()
         {

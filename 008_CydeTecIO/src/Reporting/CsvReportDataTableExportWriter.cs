@@ -10,7 +10,7 @@ namespace CydeTec.IO.Reporting
     using CydeTec.Model.Reporting;
     using CydeTec.Model.Reporting.SavedViews;
 
-    public partial class CsvReportDataTableExportWriter : IxreTix, IReportDataTableExportWriter
+    public partial class CsvReportDataTableExportWriter : BaseCsvWriter, IReportDataTableExportWriter
     {
         /// <summary>
         /// Set while the header row is written and read by WriteRow, so headers must be built

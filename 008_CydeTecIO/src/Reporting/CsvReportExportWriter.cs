@@ -16,7 +16,7 @@ namespace CydeTec.IO.Reporting
     /// Writes one CSV report of analysed files: a "Full Path" column, then the chosen basic
     /// metadata columns, then the calculated fields, each with optional match score columns.
     /// </summary>
-    public class CsvReportExportWriter : IxreTix, IReportExportWriter
+    public class CsvReportExportWriter : BaseCsvWriter, IReportExportWriter
     {
         private const string FullPathFieldName = "Full Path";
 

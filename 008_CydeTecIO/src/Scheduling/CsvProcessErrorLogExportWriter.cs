@@ -9,7 +9,7 @@ using CydeTec.Model.IO;
 
 namespace CydeTec.IO.Scheduling
 {
-    public class CsvProcessErrorLogExportWriter : IxreTix, IErrorLogExportWriter
+    public class CsvProcessErrorLogExportWriter : BaseCsvWriter, IErrorLogExportWriter
     {
         /// <summary>
         /// Returns the header line without a trailing newline. The caller appends one.

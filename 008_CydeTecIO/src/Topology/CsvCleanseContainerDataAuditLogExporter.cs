@@ -12,7 +12,7 @@ using CydeTec.Model.Topology;
 
 namespace CydeTec.IO.Topology
 {
-    public class CsvCleanseContainerDataAuditLogExporter : IxreTix, IAuditLogExporter
+    public class CsvCleanseContainerDataAuditLogExporter : BaseCsvWriter, IAuditLogExporter
     {
         private readonly ITaskRepository _repository;
 

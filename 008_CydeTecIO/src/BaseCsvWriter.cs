@@ -4,11 +4,11 @@ using System.Text;
 
 namespace CydeTec.IO
 {
-    public class IxreTix
+    public class BaseCsvWriter
     {
         protected const char Separator = ',';
 
-        public IxreTix()
+        public BaseCsvWriter()
         {
         }
         
