@@ -10,7 +10,7 @@ namespace CydeTec.ConnectorsFramework
         private readonly AutoResetEvent _event = new AutoResetEvent(false);
         private readonly AutoResetEvent _backevent = new AutoResetEvent(false);
         private object _result;
-        private Func<object> _path;
+        private Func<object> _work;
         private bool _isClosed;
         private readonly bool _isSecured;
         private bool _impersonated;
@@ -47,7 +47,7 @@ namespace CydeTec.ConnectorsFramework
                             break;
                         try
                         {
-                            _result = _path();
+                            _result = _work();
                         }
                         catch (Exception ex)
                         {
@@ -105,7 +105,7 @@ namespace CydeTec.ConnectorsFramework
                 if (!_isSecured)
                     return (T)processFunc();
 
-                _path = processFunc;
+                _work = processFunc;
                 _event.Set();
                 _backevent.WaitOne();
                 CheckException();
@@ -135,7 +135,7 @@ namespace CydeTec.ConnectorsFramework
 
             if (_isSecured)
             {
-                _path = () =>
+                _work = () =>
                 {
                     processAction();
                     return null;

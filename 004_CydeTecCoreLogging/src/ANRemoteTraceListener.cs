@@ -73,7 +73,7 @@ namespace CydeTec.Core.Logging
                     {
                         StackTrace st = new StackTrace();
 
-                        LoggingServiceData data1 = new LoggingServiceData()
+                        LoggingServiceData serviceData = new LoggingServiceData()
                         {
                             Message = entry.Message,
                             Severity = eventType,
@@ -81,7 +81,7 @@ namespace CydeTec.Core.Logging
                             Stacktrace = string.Format(StringUtilities.TrimStackTrace(st.ToString(), 8))
                         };
 
-                        logClient.Log(data1);
+                        logClient.Log(serviceData);
                         logClient.Close();
                     }
                 }

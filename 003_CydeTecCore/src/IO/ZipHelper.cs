@@ -217,9 +217,9 @@ namespace CydeTec.Core.IO
                 if (zipFileEntryIndex == -1)
                     return null;
 
-                using (var streamReader = file.GetInputStream(zipFileEntryIndex))
+                using (var entryStream = file.GetInputStream(zipFileEntryIndex))
                 using (var xmlReader = System.Xml.XmlReader.Create(
-                    new StreamReader(streamReader, Encoding.UTF8)))
+                    new StreamReader(entryStream, Encoding.UTF8)))
                 {
                     xmlReader.MoveToContent();
                     return (T)new XmlSerializer(typeof(T)).Deserialize(xmlReader);

@@ -31,10 +31,10 @@ namespace CydeTec.DiscoveryCenterDataAggregator.CSV
 
                     // Position of the first parameter column. It grows by one for each credential
                     // header found.
-                    int fieldCount = 2;
+                    int firstParameterColumn = 2;
                     bool useSqlAuthentication = false;
                     int index = 0;
-                    int columnIndex = fieldCount;
+                    int columnIndex = firstParameterColumn;
                     var parameterNames = new List<string>();
 
                     while (csv.Read())
@@ -49,7 +49,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.CSV
                                     string.Equals(columnField, SqlPasswordParameterName, StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     useSqlAuthentication = true;
-                                    fieldCount++;
+                                    firstParameterColumn++;
                                 }
                                 else
                                 {
@@ -72,7 +72,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.CSV
 
                             if (parameterNames.Any())
                             {
-                                columnIndex = fieldCount;
+                                columnIndex = firstParameterColumn;
 
                                 foreach (var parameterName in parameterNames)
                                 {

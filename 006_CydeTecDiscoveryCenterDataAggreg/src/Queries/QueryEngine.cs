@@ -63,9 +63,9 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
 
                     // Passing a null connection leaves the instance and database out of the file
                     // name, giving one file per query.
-                    using (StreamWriter file1 = new StreamWriter(GetOutputFileName(query, null), true))
+                    using (StreamWriter writer = new StreamWriter(GetOutputFileName(query, null), true))
                     {
-                        file1.Write(_aggregatedOutput);
+                        writer.Write(_aggregatedOutput);
                     }
                 }
             }
@@ -218,7 +218,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
         {
             // The timestamp has one-second resolution and uses dashes instead of colons so it is
             // valid in a file name.
-            string dateHash = DateTime.UtcNow.ToString("yyyy-MM-ddTHH-mm-ss");
+            string timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH-mm-ss");
             QueryParameter dateParameter = query.QueryParameters.FirstOrDefault(p => p.Name.Equals("@dateFieldName"));
             // The date suffix is added only when @dateFieldName is both supplied and referenced in
             // the SQL text.
@@ -231,7 +231,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
                 // they are not read as folders.
                 instanceFilter = Regex.Replace(sqlConnection.DataSource, @"[\\/]", "_") + "-" + sqlConnection.Database + "-";
             }
-            return _outputFileLocation + "\\" + instanceFilter + query.Name + dateFilter + " " + dateHash + ".csv";
+            return _outputFileLocation + "\\" + instanceFilter + query.Name + dateFilter + " " + timestamp + ".csv";
         }
 
         private string EscapeCsvValue(string columnValue)
