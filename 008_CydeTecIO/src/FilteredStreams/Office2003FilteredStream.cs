@@ -46,12 +46,12 @@ namespace CydeTec.IO.FilteredStreams
                 "/\u0005DocumentSummaryInformation"
             };
 
-            // Despite its name, this holds every entry in the table of contents; the filter below
-            // keeps the ones that are not discarded.
-            var elementsWhichShouldBeDiscarded = _compoundFile.RetrieveToc();
+            // Every entry in the table of contents; the filter below keeps the ones that are not
+            // discarded.
+            var tableOfContents = _compoundFile.RetrieveToc();
             // Matching is by prefix and case-sensitive, so every entry under the data store, and
             // both property-set streams, are left out of the fingerprint.
-            foreach (var item in elementsWhichShouldBeDiscarded
+            foreach (var item in tableOfContents
                 .Where(item => !filteredPatternList.Any(filteredPattern => item.StartsWith(filteredPattern))))
             {
                 _relevantCompoundFileElements.Add(item);
