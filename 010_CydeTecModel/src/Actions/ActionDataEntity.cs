@@ -101,20 +101,20 @@ namespace CydeTec.Model.Actions
 		private string GetFullPath(string folderPath, string filename, bool isInArchive = false)
 		{
 			//Archive file names already have the ".zip#" string in them etc., so they must be added manually
-			string tempR;
+			string fullPath;
 			// When the folder already ends with ".zip#", the name is appended directly, not joined
 			// with a separator.
 			if (isInArchive && folderPath.EndsWith(ZipFileIdentifier, StringComparison.InvariantCultureIgnoreCase))
 			{
-				tempR = folderPath + filename;
+				fullPath = folderPath + filename;
 			}
 			else
 			{
 				// PathUtils must be set before either full path property is read.
-				tempR = PathUtils.CombinePath(folderPath, filename);
+				fullPath = PathUtils.CombinePath(folderPath, filename);
 			}
 
-			return PathUtils.GetDisplay(tempR);
+			return PathUtils.GetDisplay(fullPath);
 		}
 
 		public string DecodedFileName

@@ -202,15 +202,15 @@ namespace CydeTec.Model.Analysis
         public void SetFieldScores(int fdid, int distinctMatchCount, int totalMatchCount)
         {
             // Scores may only be set on a field value added before; a missing field throws.
-            MetadataValue aspNetUserFieldValue = _metadataValues.Values.FirstOrDefault(x => x.Field.Id.Equals(fdid));
+            MetadataValue fieldValue = _metadataValues.Values.FirstOrDefault(x => x.Field.Id.Equals(fdid));
 
-            if(aspNetUserFieldValue == null)
+            if(fieldValue == null)
             {
                 throw new ApplicationException(string.Format("Attempt to set field scores for missing field [rid = {0}, field = {1}]", Id, fdid));
             }
 
-            aspNetUserFieldValue.DistinctMatchCount = distinctMatchCount;
-            aspNetUserFieldValue.TotalMatchCount = totalMatchCount;
+            fieldValue.DistinctMatchCount = distinctMatchCount;
+            fieldValue.TotalMatchCount = totalMatchCount;
         }
     }
 }

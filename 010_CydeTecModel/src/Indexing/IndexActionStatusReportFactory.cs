@@ -64,8 +64,8 @@ namespace CydeTec.Model.Indexing
 				case IndexAction.Delete:
 					// Delete checks parents by each selected index's start location, not by the
 					// ids that were passed in.
-					var indexIds = indexes.Select(i => i.StartLocation.ResourceId).ToList();
-					return CreateDeleteStatusReport(indexes, indexIds, getParentsByLocation);
+					var startLocationIds = indexes.Select(i => i.StartLocation.ResourceId).ToList();
+					return CreateDeleteStatusReport(indexes, startLocationIds, getParentsByLocation);
 
 				case IndexAction.Classify:
 					return CreateClassifyStatusReport(indexes);
@@ -283,9 +283,9 @@ namespace CydeTec.Model.Indexing
 		/// Verifies the active indexes.
 		/// </summary>
 		/// <param name="indexes">The indexes.</param>
-		/// <param name="statusReportVerifyActiveIndexes">The status report.</param>
+		/// <param name="statusReport">The status report.</param>
 		/// <returns><code>True</code> if any of the selected index is active</returns>
-		private static bool VerifyActiveIndexes(IEnumerable<Index> indexes, IndexActionStatusReport statusReportVerifyActiveIndexes)
+		private static bool VerifyActiveIndexes(IEnumerable<Index> indexes, IndexActionStatusReport statusReport)
 		{
 			var activeIndexes = new List<Index>();
 
@@ -295,9 +295,9 @@ namespace CydeTec.Model.Indexing
 			{
 				activeIndexes.Add(index);
 			}
-			statusReportVerifyActiveIndexes.ActiveIndexes = activeIndexes;
+			statusReport.ActiveIndexes = activeIndexes;
 
-			return statusReportVerifyActiveIndexes.ActiveIndexes.Any();
+			return statusReport.ActiveIndexes.Any();
 		}
 
 		/// <summary>

@@ -66,11 +66,11 @@ namespace CydeTec.Model.Scheduling
 			// zero.
 			if (Status == ProcessStatus.InProgress)
 			{
-				var processType = GetRunningProcess();
-				if (processType == null)
+				var runningProcess = GetRunningProcess();
+				if (runningProcess == null)
 					return TimeSpan.Zero;
 
-				return GetEstimatedDuration(processType.ProcessType);
+				return GetEstimatedDuration(runningProcess.ProcessType);
 			}
 			
 			if (Status == ProcessStatus.Completed)
@@ -99,8 +99,8 @@ namespace CydeTec.Model.Scheduling
 			{
 				var runningTime = GetRunningTime();
 
-				var estimatedDurationInSeconds = runningTime.Ticks / (progress.Value / (double)100);
-				estimatedDuration = new TimeSpan((long) estimatedDurationInSeconds);
+				var estimatedDurationInTicks = runningTime.Ticks / (progress.Value / (double)100);
+				estimatedDuration = new TimeSpan((long) estimatedDurationInTicks);
 			}
 
 			return estimatedDuration;

@@ -50,9 +50,9 @@ namespace CydeTec.Model.Security
                 return PrincipalType.CompareTo(other.PrincipalType);
             }
 
-            var principalName = string.Compare(Name, other.Name, StringComparison.InvariantCultureIgnoreCase);
+            var nameComparison = string.Compare(Name, other.Name, StringComparison.InvariantCultureIgnoreCase);
             // Ties on name fall back to Sid; both comparisons ignore case.
-            return principalName != 0 ? principalName : string.Compare(Sid, other.Sid, StringComparison.InvariantCultureIgnoreCase);
+            return nameComparison != 0 ? nameComparison : string.Compare(Sid, other.Sid, StringComparison.InvariantCultureIgnoreCase);
         }
     }
 }

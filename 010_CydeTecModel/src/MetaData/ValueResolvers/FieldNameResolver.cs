@@ -13,12 +13,12 @@ namespace CydeTec.Model.MetaData.ValueResolvers
     {
         public string Resolve(object source, object destination, int id, string destMember, ResolutionContext context)
         {
-            var decisionView =
+            var fieldDefinition =
                 ServiceLocator.Current.GetService<IFieldDefinitionProvider>().GetFieldDefinition(id);
 
-            if (decisionView != null)
+            if (fieldDefinition != null)
             {
-                return decisionView.Name; 
+                return fieldDefinition.Name; 
             }
             return null;
         }

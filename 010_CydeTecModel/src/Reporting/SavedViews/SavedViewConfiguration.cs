@@ -111,16 +111,16 @@ namespace CydeTec.Model.Reporting.SavedViews
         private string GetFilterSummary()
         {
             bool dateFilter = HasDateFilter();
-            bool pathFilter = HasFileSizeFilter();
+            bool fileSizeFilter = HasFileSizeFilter();
             bool calculatedFieldFilter = HasCalculatedFieldFilter();
             bool aggregateCountFilter = HasCountAggregateFilter();
             bool aggregateSizeFilter = HasSizeAggregateFilter();
 
-            if (dateFilter || pathFilter || calculatedFieldFilter || aggregateCountFilter || aggregateSizeFilter)
+            if (dateFilter || fileSizeFilter || calculatedFieldFilter || aggregateCountFilter || aggregateSizeFilter)
             {
                 StringBuilder filterBuffer = new StringBuilder();
                 AppendFilter(filterBuffer, dateFilter, "Date");
-                AppendFilter(filterBuffer, pathFilter, "File Size");
+                AppendFilter(filterBuffer, fileSizeFilter, "File Size");
                 AppendFilter(filterBuffer, calculatedFieldFilter, "Metadata");
                 AppendFilter(filterBuffer, aggregateCountFilter, "File Count Aggregate");
                 AppendFilter(filterBuffer, aggregateSizeFilter, "File Size Aggregate");
