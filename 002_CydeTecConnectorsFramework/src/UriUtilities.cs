@@ -156,7 +156,6 @@ namespace CydeTec.ConnectorsFramework
             // Throw back an error if the path is to a local drive
             // It is not actually possible to get the full local path during the initial Browse Request
             // as the end user may not have permissions to browse the root of the specified drive
-            // See bug - 9186
 
             if (uriSegments[3].Length <= 4 && uriSegments[3].IndexOf(':') > 0)
                 throw new ANUserException("Paths to local drives are not supported");

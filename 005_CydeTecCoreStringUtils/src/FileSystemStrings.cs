@@ -264,7 +264,7 @@ namespace CydeTec.Core.StringUtils
             return segments.Select(Uri.UnescapeDataString);
         }
 
-       // Bug #29038 Longest Path rule does not apply for paths within Zip file
+       // The Longest Path rule must also apply to paths within a Zip file
        // The zip path ends with a # which isn't a valid URI so we need to normalise it
         private static string NormaliseZipSeparator(string path)
         {
