@@ -73,7 +73,7 @@ namespace CydeTec.Model.Data.Taxonomy.CoverageResponse
 
             // Facet value ids start at 1 and rise in order of first appearance; e.g. values
             // "A","B","A" get ids 1, 2, 1.
-            int currentangeValueId = 0;
+            int lastFacetValueId = 0;
 
             foreach (PlainNonMatchedDocumentsResult document in nonMatchedDocuments)
             {
@@ -101,7 +101,7 @@ namespace CydeTec.Model.Data.Taxonomy.CoverageResponse
                     // shares one id.
                     if (!facetValueCollection.ContainsKey(facetValue))
                     {
-                        facetValueCollection.Add(facetValue, new FacetValue(++currentangeValueId, document.Value));
+                        facetValueCollection.Add(facetValue, new FacetValue(++lastFacetValueId, document.Value));
                     }
                 }
 
