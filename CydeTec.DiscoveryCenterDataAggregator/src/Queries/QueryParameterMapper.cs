@@ -32,8 +32,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
                 string[] splitPath = UriUtilities.SplitFolderPath(new System.Uri(paths[i]));
                 // The split folder segments are rejoined with '|', giving one table row per input
                 // path.
-                string joinedPath = string.Join('|'.ToString(), splitPath);
-                splitPaths[i] = joinedPath;
+                splitPaths[i] = string.Join('|'.ToString(), splitPath);
             }
 
             SqlParameter pathsParameter = SqlParameterFactory.BuildStringTableParameter(PathsParameterName, splitPaths);

@@ -24,8 +24,7 @@ namespace CydeTec.DiscoveryCenterDataAggregator.Queries
 			using (DbCommand command = GetCommand(sqlQuery.SqlQuery, CommandType.Text, conn, DbLongTimeout, parameters))
 			{
 				conn.Open();
-				var mappedResults = QueryMapper.Map(command.ExecuteReader());
-				return mappedResults;
+				return QueryMapper.Map(command.ExecuteReader());
 			}
 		}
 
