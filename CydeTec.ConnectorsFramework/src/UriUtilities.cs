@@ -131,8 +131,7 @@ namespace CydeTec.ConnectorsFramework
 
         public static ResourceType GetResourceType(Uri path)
         {
-            var paths = SplitFolderPath(path);
-            return GetResourceType(paths);
+            return GetResourceType(SplitFolderPath(path));
         }
 
         public static ResourceType GetResourceType(string[] uriSegments)
