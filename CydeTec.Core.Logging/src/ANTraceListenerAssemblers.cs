@@ -68,9 +68,7 @@ namespace CydeTec.Core.Logging
 			var customObjectConfiguration=(ANFlatFileTraceListenerData)objectConfiguration;
 			// The formatter is resolved by its configured name through the base assembler.
 			var formatter=GetFormatter(context,customObjectConfiguration.Formatter,configurationSource,reflectionCache);
-			TraceListener traceListener = new ANFlatFileTraceListener(customObjectConfiguration.FileName, customObjectConfiguration.Header, customObjectConfiguration.Footer, formatter);
-
-			return traceListener;
+			return new ANFlatFileTraceListener(customObjectConfiguration.FileName, customObjectConfiguration.Header, customObjectConfiguration.Footer, formatter);
 		}
 	}
 }
