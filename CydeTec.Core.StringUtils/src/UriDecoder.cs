@@ -91,8 +91,7 @@ namespace CydeTec.Core.StringUtils
                 uri = uri.Replace('/', '\\');
 			}
 
-			uri = Decode(uri);
-			return uri;
+			return Decode(uri);
 		}
 
 		/// <summary>
