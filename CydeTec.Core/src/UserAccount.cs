@@ -215,7 +215,7 @@ namespace CydeTec.Core
                 // which in most cases is set to "Apply Service Account" then LOGON32_LOGON_SERVICE should
                 // be used. However, if this fails because username/pass does not have sufficient permissions
                 // then it should try the the secondary attempt type.
-                result = LogonUser(username, domain, password, LOGON32_LOGON_SERVICE, 0, ref handle);
+                result = LogonUser(username, domain, password, LOGON32_LOGON_SERVICE, LOGON32_PROVIDER_DEFAULT, ref handle);
                 // The interactive attempt runs only when the service logon failed and the service
                 // right is optional. With mustHaveLogonAsServiceRight, the service logon result is
                 // final.
@@ -228,7 +228,7 @@ namespace CydeTec.Core
                     }
 
                     // any errors, try older logon type.
-                    result = LogonUser(username, domain, password, LOGON32_LOGON_INTERACTIVE, 0, ref handle);
+                    result = LogonUser(username, domain, password, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, ref handle);
                 }
 
                 if (result)

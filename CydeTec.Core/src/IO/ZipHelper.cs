@@ -84,9 +84,7 @@ namespace CydeTec.Core.IO
                     CreateZipFileMemoryStream(fileDefinitions, fileStream);
 
 					
-                    var fileInfo = new FileInfo(zipFilePath);
-
-                    return fileInfo.Length;
+                    return new FileInfo(zipFilePath).Length;
                 }
             }
             catch (Exception e)
@@ -258,8 +256,7 @@ namespace CydeTec.Core.IO
                 {
                     while (csv.Read())
                     {
-                        var rec = csv.GetRecord<T>();
-                        yield return rec;
+                        yield return csv.GetRecord<T>();
                     }
                 }
             }
