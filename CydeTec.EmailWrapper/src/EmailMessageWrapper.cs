@@ -421,7 +421,7 @@ namespace CydeTec.EmailWrapper
             // null.
             return extractedDate == null || extractedDate == DateTime.MinValue
                         ? null
-                        : msg.Headers?.DateSent.UtcDateTime;
+                        : extractedDate;
         }
 
         private static DateTime? GetDateReceived(MsgReader.Outlook.Storage.Message msg)
