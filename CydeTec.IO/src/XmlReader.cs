@@ -18,8 +18,7 @@ namespace CydeTec.IO
 
             try
             {
-                var data = deserializer.Deserialize(stream) as T;
-                return data;
+                return deserializer.Deserialize(stream) as T;
             }
             finally
             {

@@ -36,13 +36,11 @@ namespace CydeTec.IO.Actions
 
         internal static TransformationSetFile Map(IEnumerable<TransformationSet> sets)
         {
-            var file = new TransformationSetFile
+            return new TransformationSetFile
             {
                 TransformationSets =
                     sets.Select(Mapper.Map<TransformationSet, TransformationSetIoData>).ToList()
             };
-
-            return file;
         }
     }
 

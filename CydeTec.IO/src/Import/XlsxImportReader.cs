@@ -139,8 +139,7 @@ namespace CydeTec.IO.Import
                 return xlsxDocument.GetCellValueAsDecimal(rowIndex, columnIndex).ToString("N");
             }
 
-            var unformattedValue = xlsxDocument.GetCellValueAsString(rowIndex, columnIndex);
-            return unformattedValue;
+            return xlsxDocument.GetCellValueAsString(rowIndex, columnIndex);
         }
 
         /// <summary>

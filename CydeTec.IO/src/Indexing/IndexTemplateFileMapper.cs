@@ -38,8 +38,7 @@ namespace CydeTec.IO.Indexing
             {
                 // ToList forces every template through AutoMapper before the finally runs, so
                 // nothing is mapped lazily after the static state has been cleared.
-                var mappedFile = new IndexTemplateFile {Templates = MapTemplatesToFile(source).ToList()};
-                return mappedFile;
+                return new IndexTemplateFile {Templates = MapTemplatesToFile(source).ToList()};
             }
             finally
             {
