@@ -38,8 +38,7 @@ namespace CydeTec.NetworkDiscovery.Csv
                     csvReader.Configuration.RegisterClassMap<ServersMapper>();
                     // ToList reads every row before the reader is disposed; returning the lazy
                     // sequence would fail once the file closes.
-                    var serverLocations = csvReader.GetRecords<NetworkLocation>().ToList();
-                    return serverLocations;
+                    return csvReader.GetRecords<NetworkLocation>().ToList();
                 }
             }
             catch (Exception ex)
