@@ -86,7 +86,7 @@ namespace Independentsoft.Pst
         /// </summary>
         public Independentsoft.Msg.Message GetMessageFile()
         {
-            var message = new Independentsoft.Msg.Message
+            return new Independentsoft.Msg.Message
             {
                 Subject = Subject,
                 SenderName = LibPff.GetString(_handle, LibPff.SenderName),
@@ -97,7 +97,6 @@ namespace Independentsoft.Pst
                 Body = ReadBody(LibPff.libpff_message_get_plain_text_body_size, LibPff.libpff_message_get_plain_text_body),
                 BodyHtmlText = ReadBody(LibPff.libpff_message_get_html_body_size, LibPff.libpff_message_get_html_body)
             };
-            return message;
         }
 
         private delegate int BodySize(IntPtr message, out UIntPtr size, ref IntPtr error);
