@@ -32,12 +32,11 @@ namespace CydeTec.Model
             var hash = signature.ComputeHash();
             // The signature is kept next to its hash so the input behind the hash can be seen
             // later.
-            var signature2 = new HashIdentifier
+            return new HashIdentifier
                                  {
                                      Signature = signature,
                                      Hash = hash,
                                  };
-            return signature2;
 
         }
 

@@ -41,7 +41,7 @@ namespace CydeTec.Model.Events
         /// </summary>
         public Notifications.Notification GetNotification()
         {
-            var notification = new Notifications.Notification
+            return new Notifications.Notification
             {
                 Message = GetMessage(),
                 EmailContent = GetLongMessage(),
@@ -50,7 +50,6 @@ namespace CydeTec.Model.Events
                 WorkItemId = GetWorkItemId(),
                 TaskId = GetTaskId()
             };
-            return notification;
         }
 
     }

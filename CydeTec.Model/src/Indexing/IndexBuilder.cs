@@ -26,13 +26,11 @@ namespace CydeTec.Model.Indexing
             Guard.ArgumentNotGreaterThanZero(id, nameof(id));
             Guard.ArgumentNullOrEmpty(name, nameof(name));
 
-            var index = new Index
+            return new Index
             {
                 Id = id,
                 Name = name
             };
-
-            return index;
         }
 
         /// <summary>
@@ -154,12 +152,10 @@ namespace CydeTec.Model.Indexing
         {
             Guard.ArgumentNotGreaterThanZero(id, nameof(id));
 
-            var template = new IndexTemplate
+            return new IndexTemplate
             {
                 Id = id
             };
-
-            return template;
         }
         private static Credential BuildCredential(int? id)
         {
@@ -169,12 +165,10 @@ namespace CydeTec.Model.Indexing
                 return null;
             }
 
-            var credential = new Credential
+            return new Credential
             {
                 Id = (int)id
             };
-
-            return credential;
         }
 
         /// <summary>
@@ -187,9 +181,7 @@ namespace CydeTec.Model.Indexing
             Guard.NotNull(() => dto, dto);
             Guard.ArgumentNullOrEmpty(dto.Name, "name");
 
-            var it = Mapper.Map<IndexTemplate>(dto);
-
-            return it;
+            return Mapper.Map<IndexTemplate>(dto);
         }
         /// <summary>
         /// The database record must have a positive id and a non-empty name before it is mapped.
@@ -200,9 +192,7 @@ namespace CydeTec.Model.Indexing
             Guard.ArgumentNotGreaterThanZero(dbIndexTemplate.Id, "id");
             Guard.ArgumentNullOrEmpty(dbIndexTemplate.Name, "name");
 
-            var it = Mapper.Map<IndexTemplate>(dbIndexTemplate);
-
-            return it;
+            return Mapper.Map<IndexTemplate>(dbIndexTemplate);
         }
     }
 }

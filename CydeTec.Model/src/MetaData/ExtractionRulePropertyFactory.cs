@@ -7,12 +7,11 @@ namespace CydeTec.Model.MetaData
     {
         public ExtractionRulePropertyGroup BuildType(int id, string name, string extractorClass, bool hasCustomPropertySupport)
         {
-            var type = new ExtractionRulePropertyGroup(id, name)
+            return new ExtractionRulePropertyGroup(id, name)
             {
                 ExtractorClass = extractorClass,
                 HasCustomPropertySupport = hasCustomPropertySupport
             };
-            return type;
         }
 
         /// <summary>

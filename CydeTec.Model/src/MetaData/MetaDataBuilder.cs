@@ -70,7 +70,7 @@ namespace CydeTec.Model.MetaData
             // Data type values of 256 or more are treated as national identifier kinds. The
             // validator is chosen by DataSubType, and DataType is then collapsed to
             // NationalIdentifier, so the original numeric value is not kept on the rule.
-            if ((int)rule.DataType >= 256)
+            if (rule.DataType >= RuleDataType.NationalIdentifier)
             {
                 var nationalIdentifierFactory = Core.ServiceLocator.Current.GetService<INationalIdentifierValidatorFactory>();
                 rule.NationalIdentifierValidator = nationalIdentifierFactory.Get(dto.DataSubType);

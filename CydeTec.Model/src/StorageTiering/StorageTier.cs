@@ -39,7 +39,7 @@ namespace CydeTec.Model.StorageTiering
                 return 0.0D;
             }
 
-            return container.Size.ToGigabytes() * (double)(double)ItemCost;
+            return container.Size.ToGigabytes() * (double)ItemCost;
         }
 
         #region Factory

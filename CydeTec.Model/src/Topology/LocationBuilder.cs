@@ -20,14 +20,12 @@ namespace CydeTec.Model.Topology {
             // handle.
             Guard.ArgumentNotGreaterThanZero(id, "id");
 
-            var location = new Location
+            return new Location
             {
                 ResourceId = id,
                 Path = path,
                 ConnectorName = connectorName
             };
-
-            return location;
 
         }
 
@@ -111,7 +109,7 @@ namespace CydeTec.Model.Topology {
             Guard.ArgumentNegative(totalFiles, "totalFiles");
             Guard.ArgumentNegative(totalSize, "totalSize");
 
-            var location = new Location
+            return new Location
             {
                 ResourceId = id,
                 ConnectorName = connectorName,
@@ -124,8 +122,6 @@ namespace CydeTec.Model.Topology {
                 RemoteAgentName = remoteAgentName,
                 RemoteResourceId = remoteResourceId
             };
-
-            return location;
 
         }
 
@@ -141,12 +137,10 @@ namespace CydeTec.Model.Topology {
             Guard.ArgumentNotGreaterThanZero(id, "id");
             Guard.ArgumentNullOrEmpty(extension, "extension");
 
-            var ext = new FileExtension() {
+            return new FileExtension() {
                 Id = id,
                 Extension = extension
             };
-
-            return ext;
 
         }
     }

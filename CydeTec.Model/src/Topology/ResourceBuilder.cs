@@ -65,7 +65,7 @@ namespace CydeTec.Model.Topology
                 CreatedDate = creationDate,
                 LastAccessedDate = lastAccessedDate,
                 LastModifiedDate = lastModifiedDate,
-                ResourceType = 1,
+                ResourceType = (int)ResourceType.File,
                 Parent = parent,
                 Connector = parent?.Connector
             };
@@ -113,7 +113,7 @@ namespace CydeTec.Model.Topology
             Guard.ArgumentNegative(numTotalFiles, "numTotalFiles");
             Guard.ArgumentNegative(numLocalFiles, "numLocalFiles");
 
-            var newContainer = new Container()
+            return new Container()
             {
                 Id = id,
                 RemoteAgentId = remoteAgentId,
@@ -135,8 +135,6 @@ namespace CydeTec.Model.Topology
                 Index = index,
                 NumberOfLocalCalcFieldMatchingFiles = directlyMatchesCalcField
             };
-
-            return newContainer;
         }
 
         public static Container Build(string name, Uri path, long size,

@@ -73,15 +73,13 @@ namespace CydeTec.Model.WorkPackages {
             }
             // If no creation date is given, the current UTC time is used, so the task
             // constructor's UTC check passes.
-            var task = new WorkPackageTask(assignedOwner, dateCreated.HasValue ? dateCreated.Value : DateTime.UtcNow) {
+            return new WorkPackageTask(assignedOwner, dateCreated.HasValue ? dateCreated.Value : DateTime.UtcNow) {
                 Id = id,
                 Status = status,
                 DeadlineDate = deadlineDate, 
                 DateCompleted = dateCompleted, 
                 DateClosed = dateClosed
             };
-
-            return task;
         }
     }
 }

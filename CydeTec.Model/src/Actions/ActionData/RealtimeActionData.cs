@@ -320,8 +320,7 @@ namespace CydeTec.Model.Actions.ActionData
                 return Containers.Keys;
             }
 
-            ICollection<int> empty = new List<int>();
-            return empty;
+            return new List<int>();
         }
         public override string GetContainersCsv()
         {

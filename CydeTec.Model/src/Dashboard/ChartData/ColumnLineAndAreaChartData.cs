@@ -101,7 +101,7 @@ namespace CydeTec.Model.Dashboard.ChartData
             var tooltip = visitor?.GetTooltip();
 
             // create the series
-            var series = new DashboardChartSeries
+            return new DashboardChartSeries
             {
                 Name = seriesName,
                 Type = EnumExtensions.GetDescription(chartType),
@@ -109,8 +109,6 @@ namespace CydeTec.Model.Dashboard.ChartData
                 YAxis = yAxis,
                 Data = new List<decimal>()
             };
-
-            return series;
         }
     }
 }

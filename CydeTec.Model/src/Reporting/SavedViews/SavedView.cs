@@ -61,8 +61,7 @@ namespace CydeTec.Model.Reporting.SavedViews
                 return Aoi.Locations.Values;
             }
 
-            ICollection<Location> locations = new List<Location> {StartLocation};
-            return locations;
+            return new List<Location> {StartLocation};
         }
 
         /// <summary>
@@ -122,8 +121,7 @@ namespace CydeTec.Model.Reporting.SavedViews
             if (Configuration != null) {
                 return Configuration.GetAssociatedFields();
             }
-            IEnumerable<int> fieldIds = new List<int>();
-            return fieldIds;
+            return new List<int>();
         }
 
         /// <summary>

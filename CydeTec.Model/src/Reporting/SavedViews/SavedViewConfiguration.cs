@@ -358,8 +358,7 @@ namespace CydeTec.Model.Reporting.SavedViews
 
             if (_parsedMetadataFilter == null)
             {
-                ICollection<int> fieldIds = new List<int>();
-                return fieldIds;
+                return new List<int>();
             }
 
             return _parsedMetadataFilter.Keys;

@@ -58,15 +58,12 @@ namespace CydeTec.Model.Data.Search.Response
                 themeDrilldowns.AddRange(MapDrillDown(DrillDownCollection[themesKey]));
             }
 
-            var result = new SearchResult(Status, Message, Documents, themeDrilldowns.ToArray(), TotalResultCount);
-            
-            return result;
+            return new SearchResult(Status, Message, Documents, themeDrilldowns.ToArray(), TotalResultCount);
         }
 
         private IEnumerable<DrillDownResult> MapDrillDown(IEnumerable<NewDrillDownResult> drillDownTerms)
         {
-            var drilldownLookup = drillDownTerms.Select(d => new DrillDownResult(d.Value, d.DocumentCount));
-            return drilldownLookup;
+            return drillDownTerms.Select(d => new DrillDownResult(d.Value, d.DocumentCount));
         }
     }
 }
