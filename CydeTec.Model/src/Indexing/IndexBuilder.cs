@@ -52,7 +52,7 @@ namespace CydeTec.Model.Indexing
             var credential = BuildCredential(credentialId);
             var startLocation = LocationBuilder.BuildLocation(resourceId, null, null);
 
-            var index = new Index
+            return new Index
             {
                 Id = id,
                 Name = name,
@@ -63,7 +63,6 @@ namespace CydeTec.Model.Indexing
                 IgnoredLocations = ignoredLocations != null ? BuildIgnoredLocations(ignoredLocations) : new List<string>(),
                 AllowedPrincipals = principals ?? new List<SecurityPrincipal>()
             };
-            return index;
         }
 
         /// <summary>
@@ -94,12 +93,10 @@ namespace CydeTec.Model.Indexing
 
             // Only ScheduledTasks is set, with the single given task. Id and Name stay at their
             // defaults.
-            var index = new Index
+            return new Index
             {
                 ScheduledTasks = new List<TaskData> { taskData }
             };
-
-            return index;
         }
 
 
@@ -125,7 +122,7 @@ namespace CydeTec.Model.Indexing
             Guard.ArgumentNull(template, nameof(template));
             Guard.ArgumentNull(location, nameof(location));
 
-            var index = new Index
+            return new Index
             {
                 Id = id,
                 Name = name,
@@ -141,8 +138,6 @@ namespace CydeTec.Model.Indexing
                 LastExportMinorVersion = lastExportMinorVersion,
                 LastExportMajorVersion = lastExportMajorVersion
             };
-
-            return index;
         }
 
         /// <summary>
