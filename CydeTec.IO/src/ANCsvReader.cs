@@ -31,7 +31,7 @@ namespace CydeTec.IO
 
             // The header pass uses its own reader, so this one starts at the top of the file and
             // GetRows must step over the header row itself.
-            _csv = new CsvReader(new StreamReader(filePath, Encoding.Default, true), _csvConfig);
+            _csv = new CsvReader(new StreamReader(new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default, true), _csvConfig);
         }
 
         private void BuildHeaderDictionary(string filePath)
@@ -39,7 +39,7 @@ namespace CydeTec.IO
             // Header lookups ignore case, so "Name" and "NAME" find the same column.
             HeaderIndexDictionary = new Dictionary<string, int>(StringComparer.InvariantCultureIgnoreCase);
 
-            using (var tempCsv = new CsvReader(new StreamReader(filePath, Encoding.Default, true), _csvConfig))
+            using (var tempCsv = new CsvReader(new StreamReader(new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default, true), _csvConfig))
             { 
            
                 tempCsv.Read();
