@@ -19,14 +19,10 @@ namespace CydeTec.Core.IO
             #endregion
 
             var length = (int)stream.Length;
-            var bytes = new byte[length];
-            var offset = 0;
-            int read;
-            while (offset < length && (read = stream.Read(bytes, offset, length - offset)) > 0)
-                offset += read;
+            // ReadBytes reads until it has length bytes or the stream ends, so a short read is
+            // not padded with zeros.
+            var bytes = new BinaryReader(stream).ReadBytes(length);
             stream.Close();
-            if (offset < length)
-                System.Array.Resize(ref bytes, offset);
 
             return bytes;
         }
