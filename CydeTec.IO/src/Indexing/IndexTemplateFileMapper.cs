@@ -77,15 +77,14 @@ namespace CydeTec.IO.Indexing
             // the result inside this method would end that window early.
             try
             {
-                //This is temporary so there will be no degradation of provider-injecting interfaces until we have
-                //to registered dependencies with Unity.
-                _fieldIdProvider = fieldIdProvider;
-
                 foreach(var serializableTemplate in file.Templates)
                 {
                     // Each template is mapped on demand while _fieldIdProvider is still set;
                     // MapToModel(SerializableIndexTemplate) relies on it through
-                    // LookupFieldIdsForNames and the filter mapping.
+                    // LookupFieldIdsForNames and the filter mapping. It is set again for each
+                    // template, because another mapping call made between two templates clears it.
+                    //This is temporary so there will be no degradation of provider-injecting interfaces until we have
+                    //to registered dependencies with Unity.
                     _fieldIdProvider = fieldIdProvider;
                     yield return MapToModel(serializableTemplate);
                 }
