@@ -28,7 +28,6 @@ namespace CydeTec.Core.StringUtils
         /// count as extended too.
         /// </summary>
         private static readonly Regex IdentifyUtf8InString = new Regex("([^\x20-\x7E])", rOpts);
-        private static readonly Regex SingleByteEncodedUriPattern = new Regex("%([0-9A-F][0-9A-F])", rOpts);
         /// <summary>
         /// A lead byte %C0-%FF followed by one or more continuation bytes %80-%BF, i.e. one
         /// multi-byte UTF-8 character. Each continuation is a separate capture of group 2.
@@ -106,15 +105,15 @@ namespace CydeTec.Core.StringUtils
         private static string Replacer(Match m, Encoding inputEnc, Encoding outputEnc)
         {
             //get the top byte of the match
-            if (m.Groups[2].Captures.Count > 2)
+            if (m.Groups[2].Captures.Count > 3)
             {
-                // Two continuation bytes plus the lead make three bytes, which is the size of the
-                // buffer below. A four-byte sequence would overflow it.
-                throw new ArgumentException("UTF 8 sequences longer than 3 bytes are not supported.");
+                // Three continuation bytes plus the lead make four bytes, the longest UTF-8
+                // sequence and the size of the buffer below.
+                throw new ArgumentException("UTF 8 sequences longer than 4 bytes are not supported.");
             }
-            // Unused trailing slots stay zero, so a two-byte match decodes as its character
-            // followed by a NUL, which the loop below stops at.
-            byte[] arr = new byte[3];
+            // Unused trailing slots stay zero, so a shorter match decodes as its character
+            // followed by NULs, which the loop below stops at.
+            byte[] arr = new byte[4];
             //the first byte of the match is always present
             arr[0] = byte.Parse(m.Groups[1].Value, NumberStyles.AllowHexSpecifier);
 
@@ -232,8 +231,8 @@ namespace CydeTec.Core.StringUtils
         public static string ANAbsoluteUri(this Uri uri, Encoding inputEnc)
         {
             string uriString = uri.AbsoluteUri;
-            // The check uses the UTF-8 sequence pattern, but when it fails, every single %hh
-            // escape is converted below. That includes plain ASCII escapes such as %20.
+            // Unless this returns early, each multi-byte sequence is converted below as a whole;
+            // single escapes such as %20 are left as they are.
             if (IdentifyUtf8EncodedUri.IsMatch(uriString) && _altEnc == Encoding.UTF8)
             {
                 //we have utf8 encoded characters in the (browsers) encoded Uri and we are running in utf8
@@ -248,7 +247,7 @@ namespace CydeTec.Core.StringUtils
             //so we need to rationalise this down to a single byte encoding because any multi byte
             //encoding will be subsequently mangled in a case like: utf8 -> 'alternative encoding' -> utf8
 
-            uriString = SingleByteEncodedUriPattern.Replace(uriString, replacer);
+            uriString = IdentifyUtf8EncodedUri.Replace(uriString, replacer);
             return uriString;
         }
 
@@ -280,7 +279,7 @@ namespace CydeTec.Core.StringUtils
             //encoding check - we have multi byte encoded characters in the (browsers) encoded Uri
             //so we need to rationalise this down to a single byte encoding because any multi byte
             //encoding will be subsequently mangled in a case like: utf8 -> 'alternative encoding' -> utf8
-            uriString = SingleByteEncodedUriPattern.Replace(uriString, replacer);
+            uriString = IdentifyUtf8EncodedUri.Replace(uriString, replacer);
 
             return uriString;
         }

@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Text;
 using Xunit;
 
 namespace CydeTec.Core.StringUtils.Tests
@@ -102,6 +104,25 @@ namespace CydeTec.Core.StringUtils.Tests
         public void ZipPathsBecomeFragmentAddresses()
         {
             Assert.Equal("file:///C:/a.zip#d/e.txt", ANUri.ConstructUriWithZipCheck(@"C:\a.zip\d\e.txt").ANAbsoluteUri());
+        }
+
+        [Fact]
+        public void AbsoluteUriRewritesWholeUtf8SequencesInTheAlternativeEncoding()
+        {
+            FieldInfo alternativeEncoding = typeof(ANUri).GetField("_altEnc", BindingFlags.NonPublic | BindingFlags.Static);
+            object configured = alternativeEncoding.GetValue(null);
+            alternativeEncoding.SetValue(null, Encoding.GetEncoding(28591));
+            try
+            {
+                var uri = new Uri("file:///C:/café 1.txt");
+                Assert.Equal("file:///C:/caf%E9%201.txt", uri.ANAbsoluteUri(Encoding.UTF8));
+                Assert.Equal("file:///C:/caf%E9%201.txt", uri.ANAbsoluteUriEx(Encoding.UTF8));
+                Assert.Equal("file:///C:/a%3F%3F.txt", new Uri("file:///C:/a\U0001F600.txt").ANAbsoluteUri());
+            }
+            finally
+            {
+                alternativeEncoding.SetValue(null, configured);
+            }
         }
 
         [Fact]
